@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class RandomManager : MonoBehaviour
+{
+    private int Rnd(System.Random rnd, int min, int max)
+    {
+        // Makes max inclusive: min 1, max 6 draws from 1 to 6.
+        max++;
+        int NumeroSorteado = rnd.Next(min, max);
+
+        return NumeroSorteado;
+    }
+
+    public static int Rnd(int min, int max)
+    {
+        // Seeded from the current millisecond, so calls within the same millisecond return the
+        // same value; max is exclusive here, unlike the private overload.
+        System.Random rnd = new System.Random(System.DateTime.Now.Millisecond);
+        int NumeroSorteado = rnd.Next(min, max);
+
+        return NumeroSorteado;
+    }
+
+    public static float Rnd(float min, float max)
+    {
+        float auxmax = max;
+        // Only max is scaled; min is used unscaled, e.g. 0.5 to 2 draws an integer in [0, 2000000)
+        // and divides it back down, and the clamp then raises small results to 0.5.
+        max *= 1000000;
+        System.Random rnd = new System.Random(System.DateTime.Now.Millisecond);
+        int numreal = rnd.Next(Mathf.FloorToInt(min), Mathf.FloorToInt(max));
+
+        float result = numreal * 1f / 1000000f;//toda a parte decimal aqui
+        result = Mathf.Clamp(result, min, auxmax);
+
+        return result;
+    }
+}
