@@ -353,7 +353,6 @@ public class Colisao : BasePiece
 					return;
 				}
 				else if (percent >=0.45f && !teste.colidido){	
-					teste.colidido=true;
 					EncaixeSound();
 					this.numberOfTower = teste.numberOfTower;
 					
@@ -387,6 +386,7 @@ public class Colisao : BasePiece
 						}
 					}
 
+					teste.colidido=true;
 					canRotate = false;
 					transform.parent = other.transform;
 					HeightManager.SetLastAdded(firstFloor[numberOfTower-1]);					

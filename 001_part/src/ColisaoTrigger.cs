@@ -104,13 +104,13 @@ public class ColisaoTrigger : BasePiece2
     #region Private Area
     private void PerdePeca()
     {
-        ConstructionManager.RemoveFromList(this);
+        ConstructionManager.RemoveFromList(this, 0);
 
         if (this.collider != null)
         {
             this.collider.enabled = false;
         }
-        ConstructionManager.UpdateVisibleLine();
+        ConstructionManager.UpdateVisibleLine(0);
 
 		DestroyMeAfterError();
 
@@ -135,14 +135,14 @@ public class ColisaoTrigger : BasePiece2
         BasePiece2.successes = 0;
         Invoke("LostSound", 0.7f);
 
-        ConstructionManager.RemoveFromList(this);
+        ConstructionManager.RemoveFromList(this, 0);
         
 
         if (this.collider != null)
         {
             this.collider.enabled = false;
         }
-        ConstructionManager.UpdateVisibleLine();
+        ConstructionManager.UpdateVisibleLine(0);
         DestroyMeAfterError();
 
         LevelManager.Instance().CheckEndGame();

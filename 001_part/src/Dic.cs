@@ -90,7 +90,7 @@ public class Dic
                         text = value.getTextItalian();
                         break;
                     case LANGUAGE.HINDI:
-                        text = value.getTextItalian();
+                        text = value.getTextHindi();
                         break;
 
                     default:

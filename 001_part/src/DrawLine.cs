@@ -5,7 +5,7 @@ public class DrawLine : MonoBehaviour {
 	Vector3 cameraPos;
 	public SliceRope corda;
 	[HideInInspector]
-	public InGameRopeSlice cordaGame;
+	public CordaInGame cordaGame;
 	public bool inGame = false;
 	static DrawLine instance = null;
 

@@ -136,6 +136,7 @@ public class HeightManager
         } while (foundChild);
 
         lastAdded[index] = lastChild;
+        if (lastChild != null) lastChild.colidido = false;
 
 
         objectOnRope = null;

@@ -225,6 +225,7 @@ public class RopeCreator2 : BaseRopeCreator
         // The sorted lists are passed to ConstructionManager, which supplies the pieces used by
         // CreateNewRope.
         ConstructionManager.Init(colliderS, colliderR, pecasAlphas);
+        CreateNewRope();
     }
 
     /// <summary>

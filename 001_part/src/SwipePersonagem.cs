@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using TORVORO.FactoryData;
 
 /// <summary>
 /// Horizontal carousel of characters. The whole object is dragged along x and then snapped to one

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TORVORO.FactoryData;
 
 /// <summary>
 /// The same drag carousel as the character screen, but for stages. A stage is chosen with the next

@@ -1,0 +1,24 @@
+// Stand-in for EZGUI's SpriteText (a bitmap-font label): keeps its text, alignment and anchor;
+// the host's `show` reads Text.
+using UnityEngine;
+
+public class SpriteText : MonoBehaviour
+{
+	public enum Alignment_Type { Left }
+	public enum Anchor_Pos { Upper_Left, Middle_Left }
+
+	public Alignment_Type alignment = Alignment_Type.Left;
+	public Anchor_Pos anchor = Anchor_Pos.Upper_Left;
+	public string text = "";
+
+	public string Text
+	{
+		get { return text; }
+		set { text = value; }
+	}
+
+	public void SetAnchor(Anchor_Pos anchor)
+	{
+		this.anchor = anchor;
+	}
+}
