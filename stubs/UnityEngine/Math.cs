@@ -153,6 +153,8 @@ namespace UnityEngine
 	public static class Random
 	{
 		internal static System.Random generator = new System.Random();
+		/// <summary>Unity's seed: the same seed gives the same draws (tests set it).</summary>
+		public static int seed { set { generator = new System.Random(value); } }
 		/// <summary>Float range includes max; int range excludes max.</summary>
 		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
