@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Steps the sprite up to frame 8, then shows slice and blinks both. After the third fade to zero,
-/// slice is destroyed.
+/// slice is destroyed and the blinking stops.
 /// </summary>
 public class BlinkPoints : MonoBehaviour {
 
@@ -102,5 +102,6 @@ public class BlinkPoints : MonoBehaviour {
 
 	private void DestroySlice(){
 		Destroy(slice);
+		enabled = false;
 	}
 }

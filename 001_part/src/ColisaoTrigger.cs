@@ -349,6 +349,7 @@ public class ColisaoTrigger : BasePiece2
 
             }
             else {
+                CancelInvoke("PerdePeca2");
                 PerdePeca2();
                 return;
             }

@@ -84,12 +84,12 @@ public class GetCorrectText : MonoBehaviour
 				if(breakOnlyAtSpace && !isSpecialChar(wantedText[i])){
 					int j = i;
 					while(!isSpecialChar(wantedText[j])) j--;
-					texto.text = texto.text.Substring(0,j-fullText.Length) ;
+					texto.text = texto.text.Substring(0,texto.text.Length-1-i+j) ;
 					i = j;
 				}
 				
-				// fullText keeps every finished line plus a newline, so its length is subtracted
-				// above to find the cut point within the current line.
+				// The cut point is counted back from the current line's end (i - j characters
+				// past the break), since a line broken on a special character keeps it.
 				fullText = fullText + texto.text + "\n";
 				texto.text = string.Empty;
 			}

@@ -85,7 +85,7 @@ public class SoundManager : MonoBehaviour
 		if (!sources.TryGetValue(name, out source))
 		{
 			source = gameObject.AddComponent<AudioSource>();
-			source.clip = Resources.Load(name) as AudioClip;
+			source.clip = Resources.Load("Sounds/" + name) as AudioClip;
 			sources[name] = source;
 		}
 		source.loop = loop;

@@ -120,8 +120,8 @@ namespace UnityEngine
 		public string text { get; internal set; }
 	}
 
-	/// <summary>Text files under Engine.ResourcesPath, then host-registered prefabs, else a blank sound (the only art the code
-	/// loads by plain path is SoundManager's clips) named after the path's last part.</summary>
+	/// <summary>Text files under Engine.ResourcesPath, then host-registered prefabs, then a blank sound for a path under
+	/// Sounds/ (SoundManager's clips), named after the path's last part; else null, as Unity gives for a missing asset.</summary>
 	public static class Resources
 	{
 		internal static Dictionary<string, Object> loaded = new Dictionary<string, Object>();
@@ -138,7 +138,7 @@ namespace UnityEngine
 					return loaded[path] = new TextAsset { name = Path.GetFileNameWithoutExtension(file), text = File.ReadAllText(file) };
 			}
 			if (Engine.prefabs.ContainsKey(path)) return loaded[path] = Engine.BuildPrefab(path);
-			return loaded[path] = new AudioClip { name = path.Substring(path.LastIndexOf('/') + 1) };
+			return loaded[path] = path.StartsWith("Sounds/") ? new AudioClip { name = path.Substring(path.LastIndexOf('/') + 1) } : null;
 		}
 		/// <summary>Every registered prefab and text file under the folder, by path.</summary>
 		public static Object[] LoadAll(string path)
