@@ -62,6 +62,20 @@ public class TextTests
 		Assert.Equal("A areia do deserto é macia. Solte os blocos com cuidado.", string.Join(" ", lines.Select(l => l.Trim())));
 	}
 
+	// PersonaTalk's wrap: the intro phrase keeps every letter after a line broken on a special character.
+	[Fact]
+	public void IntroPhraseWrapKeepsEveryLetter()
+	{
+		Play.Start(language: SystemLanguage.Portuguese);
+		Save.Instance().SetNumStars(ECharacters.TOTO, 1, 3);
+		Save.Instance().SetNumStars(ECharacters.TOTO, 2, 3);
+		Save.Instance().SetCompleteLevel(ECharacters.ZATHAR, 1);
+		Play.SkipIntro();
+		Play.Do("tap botaoCampanha", "wait 1", "tap setaDir", "wait 1", "tap characters1", "wait 1", "tap bloco(Clone) 1", "wait 3");
+		string[] lines = Play.Find("Texticulo(Clone)").GetComponent<TextMesh>().text.Split('\n');
+		Assert.Equal("A areia do deserto é macia. Solte os blocos com cuidado.", string.Join(" ", lines.Select(l => l.Trim())));
+	}
+
 	#region FactoryData
 	public class Row
 	{

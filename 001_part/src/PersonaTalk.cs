@@ -169,8 +169,8 @@ public class PersonaTalk : MonoBehaviour {
 					while (newCursor > 0 && !isSpecialChar(text[newCursor])) {
 						newCursor--;
 					}
-					if (newCursor - txt.Length > 0) {
-						texto.text = texto.text.Substring (0, newCursor - txt.Length);
+					if (texto.text.Length - 1 - cursor + newCursor > 0) {
+						texto.text = texto.text.Substring (0, texto.text.Length - 1 - cursor + newCursor);
 						cursor = newCursor;
 					}
 				}
