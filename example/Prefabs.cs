@@ -31,8 +31,9 @@ public static partial class Scenes
 		GameObject ropeCreator = Obj("RopeCreator", null, 0, 110);
 		RopeCreator rope = Add<RopeCreator>(ropeCreator);
 		Add<RopeCreator2>(ropeCreator);
-		GameObject[] limits = Array(2, i => Box(Plain("limite" + (i + 1), null, i == 0 ? -50 : 50, -11), 100, 2, Deep));
-		foreach (GameObject l in limits) { l.collider.isTrigger = true; Add<Limiter>(l, m => m.ropeCreator = rope); Add<AlphaMulatinho>(l); }
+		// The limits are walls on either side of the towers, following the rope: a tower that leans into one collapses.
+		GameObject[] limits = Array(2, i => Box(Plain("limite" + (i + 1), null, i == 0 ? -130 : 130, -11), 100, 240, Deep));
+		foreach (GameObject l in limits) { l.collider.isTrigger = true; Add<Rigidbody>(l, b => { b.isKinematic = true; b.useGravity = false; }); Add<Limiter>(l, m => m.ropeCreator = rope); Add<AlphaMulatinho>(l); }
 		Add<ObjectsCreator>(Obj("ObjectsCreator"), o => { o.limite1 = limits[0]; o.limite2 = limits[1]; o.moveCamera = cam; o.ropeCreator = ropeCreator; });
 
 		SpriteText pontos = Label("pontos", cam, -70, 140, 100, "0");

@@ -147,6 +147,20 @@ public class TowerTests
 		Assert.Equal(0, Save.Instance().GetCompleteLevel(ECharacters.TOTO));
 	}
 
+	// A tower leaning into a limit collapses: its pieces fall and the level is lost.
+	[Fact]
+	public void Tower_leaning_into_a_limit_collapses_and_loses_the_level()
+	{
+		StartLevel(1);
+		Drop(3);
+		Drop(-3);
+		HeightManager.lastAdded[0].transform.position += new Vector3(70, 0, 0);
+		Play.Do("wait 1");
+		Assert.True(FirstFloor.Instance(0).canCollapse);
+		Assert.Equal(GAME_STATE.LOST, LevelManager.Instance().gameState);
+		Assert.NotNull(Play.Find("Lost(Clone)"));
+	}
+
 	// Perfect fits raise the multiplier one step a piece up to 4; the first perfect at 4 gives one extra chance, the next none.
 	[Fact]
 	public void Multiplier_steps_to_4_and_gives_one_extra_chance()

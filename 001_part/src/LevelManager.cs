@@ -125,15 +125,15 @@ public class LevelManager
 	}
 
 	/// <summary>
-	/// Ends a running game: lost once no chance is left; a construction level is won once every
-	/// slot holds a piece.
+	/// Ends a running game: lost once no chance is left or a tower collapses (no rope comes after
+	/// that); a construction level is won once every slot holds a piece.
 	/// </summary>
 	public void CheckEndGame()
 	{
 		if (gameState != GAME_STATE.RUNNING)
 			return;
 
-		if (Points.Instance().chances <= 0)
+		if (Points.Instance().chances <= 0 || FirstFloor.parar)
 			EndGame(false);
 		else if (constructionType == CONSTRUCTION_TYPE.CONSTRUCTION && ConstructionManager.numberOfFloors >= Object.FindObjectsOfType(typeof(ColliderTrigger)).Length)
 			EndGame(true);
