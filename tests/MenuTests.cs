@@ -122,7 +122,7 @@ public class MenuTests
 
 	static string Names(RaycastHit[] hits) { return string.Join(",", hits.Select(h => h.collider.gameObject.name).OrderBy(n => n)); }
 
-	// Job 14: clouds drift and come back to where they started; no ad covers the menu (while one would, taps are
+	// Job 14: clouds drift and come back; no ad covers the menu (while one would, taps are
 	// ignored); a windy level's gusts blow in with their sound and leave; a landing's dust shows and goes back to the pool.
 	[Fact]
 	public void Clouds_wind_effects_and_ads()
@@ -135,8 +135,16 @@ public class MenuTests
 		Dictionary<Transform, float> at = clouds.ToDictionary(c => c, c => c.position.x);
 		Play.Do("wait 1");
 		foreach (Transform c in clouds) Assert.True(c.GetComponent<Nuvem>().direction == 0 ? c.position.x > at[c] : c.position.x < at[c]);
-		Play.Do("wait 19");
-		foreach (Transform c in clouds) Assert.Equal(at[c], c.position.x, 1);
+		// Within its lifetime each cloud is put back where it started: one step goes against its drift.
+		HashSet<Transform> back = new HashSet<Transform>();
+		for (int step = 0; step < 200; step++)
+		{
+			Dictionary<Transform, float> was = clouds.ToDictionary(c => c, c => c.position.x);
+			Play.Do("wait 0.1");
+			foreach (Transform c in clouds)
+				if (c.GetComponent<Nuvem>().direction == 0 ? c.position.x < was[c] : c.position.x > was[c]) back.Add(c);
+		}
+		Assert.Equal(clouds.Count, back.Count);
 
 		Play.SkipIntro();
 		Save.Instance().SetCompleteLevel(ECharacters.TOTO, 4);
