@@ -173,7 +173,7 @@ public class MenuTests
 		Assert.Equal("ObjectPool", effect.transform.parent.name);
 		Assert.Equal(Vector3.zero, effect.transform.localPosition);
 		Assert.Same(effect, ObjectPool.Load(effect.name));
-		Assert.Single(Engine.SceneObjects().Where(g => g.name == effect.name));
+		Assert.Single(Engine.SceneObjects(), g => g.name == effect.name);
 		Assert.Empty(Play.Errors);
 	}
 
