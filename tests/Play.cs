@@ -19,10 +19,6 @@ public static class Play
 	/// <summary>A fresh engine in the first menu (or the named scene), in the given language, with empty progress.</summary>
 	public static void Start(string scene = null, SystemLanguage language = SystemLanguage.English)
 	{
-		// The previous test's objects go the normal way first, so their OnDestroy lets go of the
-		// static TouchManager's listeners.
-		foreach (GameObject old in Engine.SceneObjects())
-			if (old.transform.parent == null) UnityEngine.Object.DestroyImmediate(old);
 		Engine.Reset();
 		Engine.PrefsPath = null;
 		Printed.Clear();

@@ -111,9 +111,12 @@ namespace UnityEngine
 
 		internal static void RequestLevel(string name, bool additive) { pendingLevel = name; pendingAdditive = additive; }
 
-		/// <summary>Tests: forgets every object, scene, prefab, asset, timer, input and in-memory preference.</summary>
+		/// <summary>Tests: destroys every object the normal way (OnDestroy lets go of static listeners), then forgets every
+		/// scene, prefab, asset, timer, input and in-memory preference.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.transform.parentTransform == null) DestroyNow(go);
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); pendingDestroys.Clear(); invokes.Clear(); scenes.Clear(); prefabs.Clear(); awakeQueue.Clear();
 			Resources.loaded.Clear();
