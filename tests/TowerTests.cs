@@ -86,11 +86,11 @@ public class TowerTests
 		Assert.Equal(1, Save.Instance().GetCompleteLevel(ECharacters.TOTO));
 	}
 
-	// Job 7: two towers at x ±25, built in turn to their height; each tower takes a cap, the second wins.
+	// Job 7: the phrase of two towers; two towers at x ±25, built in turn to their height; each tower takes a cap, the second wins.
 	[Fact]
 	public void Two_tower_level_is_played_to_a_win()
 	{
-		PlayToLevel(4);
+		Assert.Contains("Texticulo(Clone): \"Two towers", PlayToLevel(4));
 		Play.Do("tap BtnExit(Clone)", "wait 2");
 		Assert.Equal(CONSTRUCTION_TYPE.LINE_DUAL, LevelManager.Instance().constructionType);
 		for (int piece = 0; piece < 8; piece++)
@@ -226,24 +226,29 @@ public class TowerTests
 		Assert.Equal(HeightManager.lastAdded[0].pontosGanhosNoAcerto, Points.realpoints);
 	}
 
-	// Survival's score lines: the last run's and the best height stay shown until the new tower reaches them.
+	// Survival's score lines: a record below 0 (a run of one piece) shows its line from the next run's start until the
+	// new tower reaches it; the best line stays above.
 	[Fact]
 	public void Survival_score_lines_hide_when_the_tower_reaches_them()
 	{
 		Play.Start();
 		Play.SkipIntro();
 		PlayerPrefs.SetFloat("LinhaHighScore", 300);
-		LinhasScore._lastHigh = LinhasScore._position = 30;
 		InfinityLevelManager.stage = InfinityLevelManager.altar = ECharacters.STAR;
 		InfinityLevelManager.totem = new System.Collections.Generic.List<ECharacters> { ECharacters.STAR };
-		InfinityLevelManager.Start();
-		LevelManager.Instance().canCreateBombs = LevelManager.Instance().canCreateWinds = false;
-		Play.Do("wait 3");
+		float record = 0;
+		for (int run = 0; run < 2; run++)
+		{
+			InfinityLevelManager.Start();
+			LevelManager.Instance().canCreateBombs = LevelManager.Instance().canCreateWinds = false;
+			Play.Do("wait 3");
+			if (run == 0) { Drop(0); record = LinhasScore._lastHigh; }
+		}
 		Renderer last = Play.Find("linhaLast").renderer, best = Play.Find("linhaHighScore").renderer;
+		Assert.True(record < 0 && last.enabled && best.enabled);
 		Drop(0);
-		Assert.True(last.enabled && best.enabled);
-		for (int i = 1; i < 4; i++) Drop(i % 2);
-		Assert.True(HeightManager.GetTopHigh() > 30);
+		Drop(1);
+		Assert.True(HeightManager.GetTopHigh() > record);
 		Assert.False(last.enabled);
 		Assert.True(best.enabled);
 	}

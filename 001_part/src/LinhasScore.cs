@@ -43,9 +43,9 @@ public class LinhasScore : MonoBehaviour
         else
         {
             // The last run's height, kept before this run's landings overwrite _lastHigh; this
-            // run starts from the empty tower, not from where the last run ended.
+            // run starts from the empty tower's top, not from where the last run ended.
             lastHigh = _lastHigh;
-            _position = HeightManager.GetTopHigh();
+            _position = FirstFloor.Instance().topY;
             // When the last run equals the best run, the last line would overlap the high score
             // line, so it is hidden.
             if (highScore == _lastHigh)
