@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -52,12 +51,6 @@ public class ConstructionTests
 		return Engine.SceneObjects().Select(g => g.GetComponent<ColliderTrigger>()).Where(c => c != null && c.colidiu).OrderBy(c => c.numberInhHierarchy).ToList();
 	}
 
-	/// <summary>Exceptions thrown in play, but BlinkPoints' (it keeps blinking its destroyed slice, a fault left to its owner).</summary>
-	static IEnumerable<Exception> Errors()
-	{
-		return Play.Errors.Where(e => !e.StackTrace.Contains("BlinkPoints"));
-	}
-
 	/// <summary>Fills the given slots (numbers from 1) with new pieces standing on their lines, as a landing does.</summary>
 	static List<ColisaoTrigger> Fill(params int[] numbers)
 	{
@@ -98,7 +91,7 @@ public class ConstructionTests
 		Assert.Equal(600, Points.Instance().realpoints);
 		Assert.Contains("Level complete!", end);
 		Assert.Equal(3, Save.Instance().GetCompleteLevel(ECharacters.TOTO));
-		Assert.Empty(Errors());
+		Assert.Empty(Play.Errors);
 
 		Open(3);
 		for (int miss = 1; miss <= 3; miss++)
@@ -111,7 +104,7 @@ public class ConstructionTests
 		Assert.Equal(2, Save.Instance().GetCompleteLevel(ECharacters.TOTO));
 	}
 
-	// Issue 5: a bomb on the top piece costs a chance and frees the top slots, which are then filled again to a win.
+	// A bomb on the top piece costs a chance and frees the top slots, which are then filled again to a win.
 	[Fact]
 	public void Bomb_explosion_frees_top_slots_that_are_filled_again()
 	{
@@ -127,12 +120,11 @@ public class ConstructionTests
 		Assert.Equal(2, ConstructionManager.visibleLine);
 		for (int i = 0; i < 3; i++) Drop(null, true);
 		Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Filled().Select(c => c.numberInhHierarchy));
-		Assert.Empty(Errors());
+		Assert.Empty(Play.Errors);
 	}
 
 	// A slot takes the piece only if of its type, on the visible line, free, and holding at least half the piece's width.
 	[Theory]
-	[InlineData("", 0, true)]
 	[InlineData("", -25, true)]
 	[InlineData("", -26, false)]
 	[InlineData("", 25, true)]

@@ -43,23 +43,14 @@ public class MenuTests
 		Assert.Empty(Play.Errors);
 	}
 
-	// Job 2: each menu button leads to its scene (campaign and survival through LoadingScene); MenuSecond has the same buttons.
+	// Job 2: each menu button leads to its scene (campaign and survival through LoadingScene).
 	[Theory]
-	[InlineData(null, "botaoCampanha", "sfx Botao01\nstop BalancaCorda05\nscene LoadingScene\nscene SelecaoPersonagem")]
-	[InlineData(null, "botaoSurvivor", "scene LoadingScene\nscene SurvivorSelecaoStage")]
-	[InlineData(null, "BtnMoreGames", "url https://www.gamestudio.example/moregames/?bundleid=com.gamestudio.joggleblocks&device=")]
-	[InlineData("MenuSecond", "botaoCampanha", "scene LoadingScene\nscene SelecaoPersonagem")]
-	[InlineData("MenuSecond", "botaoSurvivor", "scene LoadingScene\nscene SurvivorSelecaoStage")]
-	public void Menu_buttons_lead_to_their_scenes(string scene, string button, string expected)
+	[InlineData("botaoCampanha", "sfx Botao01\nstop BalancaCorda05\nscene LoadingScene\nscene SelecaoPersonagem")]
+	[InlineData("botaoSurvivor", "scene LoadingScene\nscene SurvivorSelecaoStage")]
+	[InlineData("BtnMoreGames", "url https://www.gamestudio.example/moregames/?bundleid=com.gamestudio.joggleblocks&device=")]
+	public void Menu_buttons_lead_to_their_scenes(string button, string expected)
 	{
-		Assert.Contains("scene " + (scene ?? Scenes.First), Reach(scene) + Play.Do("show"));
-		if (scene != null)
-		{
-			string shown = Play.Do("wait 1", "show");
-			Assert.DoesNotContain("logo", shown);
-			Assert.DoesNotContain("BalancaCorda05", shown);
-			Assert.Contains("botaoCampanha", shown);
-		}
+		Reach(Scenes.First);
 		Assert.Contains(expected, Play.Do("tap " + button, "wait 1"));
 		Assert.Empty(Play.Errors);
 	}
@@ -178,7 +169,8 @@ public class MenuTests
 	}
 
 	// SliceRope cuts the touched segment only: the ones below fall with the logo and go once it lands, the ones above stay.
-	// SliceButtonRope: cutting the lower rope drops only its button; cutting the upper one drops both.
+	// MenuSecond is the menu without the intro; SliceButtonRope: cutting the lower rope drops only its button; cutting the
+	// upper one drops both.
 	[Fact]
 	public void Rope_cut_takes_only_the_touched_segment()
 	{
@@ -192,9 +184,13 @@ public class MenuTests
 			if (i < 8) Assert.Null(Play.Find("Corda" + i));
 			else Assert.Equal("Corda", Play.Find("Corda" + i).transform.parent.name);
 
-		Reach("MenuSecond");
+		Assert.Contains("scene MenuSecond", Reach("MenuSecond"));
+		string shown = Play.Do("wait 1", "show");
+		Assert.DoesNotContain("logo", shown);
+		Assert.DoesNotContain("BalancaCorda05", shown);
+		Assert.Contains("botaoCampanha: \"Campaign\"", shown);
 		float campaign = Y("botaoCampanha");
-		cut = Play.Do("wait 1", "swipe Corda3 1", "wait 3");
+		cut = Play.Do("swipe Corda3 1", "wait 3");
 		Assert.Equal(3, Count(cut, "sfx CorteCorda02"));
 		Assert.Equal(1, Count(cut, "sfx Encaixe02"));
 		Assert.InRange(Y("botaoSurvivor"), -3.6f, -3.3f);

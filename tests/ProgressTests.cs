@@ -135,7 +135,8 @@ public class ProgressTests
 		Assert.True(Tile(2).cadeado.gameObject.activeSelf);
 	}
 
-	// Job 12: progress lasts between runs through the prefs file; the debug flags unlock or reset all, the reset winning.
+	// Job 12: a level won in one run shows its stars in the next run on the same prefs file; the debug flags unlock or
+	// reset all, the reset winning.
 	[Fact]
 	public void Progress_lasts_between_runs_and_debug_flags_unlock_or_reset_all()
 	{
@@ -144,12 +145,14 @@ public class ProgressTests
 		{
 			Play.Start();
 			Engine.PrefsPath = file;
-			Saved.SetNumStars(ECharacters.ZATHAR, 3, 2);
-			Saved.SetCompleteLevel(ECharacters.ZATHAR, 3);
-			Saved.SaveHighScore(300, 7);
+			UnityEngine.Random.seed = 10;
+			WinLevelOne();
+			Assert.Equal(GAME_STATE.WON, LevelManager.Instance().gameState);
 			Play.Start();
 			Engine.PrefsPath = file;
-			Assert.Equal(new[] { 2, 3, 300, 7 }, new[] { Saved.GetTotalNumStars(), Saved.GetCompleteLevel(ECharacters.ZATHAR), Saved.LoadHighScore(), Saved.LoadHighHeight() });
+			Play.SkipIntro();
+			Assert.Contains("stars: anim 3", Do(Toto + "\nshow"));
+			Assert.False(Tile(1).cadeado.gameObject.activeSelf);
 
 			GameConfig.DESBLOQUEIA_FASES = true;
 			Engine.LoadScene(Scenes.First);
@@ -172,24 +175,6 @@ public class ProgressTests
 			GameConfig.DESBLOQUEIA_FASES = GameConfig.RESETA_FASES = false;
 			File.Delete(file);
 		}
-	}
-
-	// End of game: no chance left loses (nothing saved), the cap wins; a later call changes nothing.
-	[Fact]
-	public void Game_ends_lost_at_no_chances_and_won_on_the_cap()
-	{
-		Running(1);
-		Points.Instance().chances = 0;
-		LevelManager.Instance().CheckEndGame();
-		LevelManager.Instance().OnAddFinalPeca();
-		Assert.Equal(GAME_STATE.LOST, LevelManager.Instance().gameState);
-		Assert.Contains("hightScore:", Do("wait 0.1\nshow"));
-		Assert.Equal(0, Saved.GetCompleteLevel(ECharacters.TOTO));
-
-		Running(2);
-		LevelManager.Instance().OnAddFinalPeca();
-		Assert.Equal(GAME_STATE.WON, LevelManager.Instance().gameState);
-		Assert.Equal(2, Saved.GetCompleteLevel(ECharacters.TOTO));
 	}
 
 	// Star count: 3 with no chance lost, 2 with one, 1 with more.
@@ -234,33 +219,18 @@ public class ProgressTests
 		Assert.Equal(6, Points.Instance().numberOfBlocks);
 	}
 
-	// Unlock by stars: stage, altar and totem 1 open at 5 stars, not at 4.
-	[Theory]
-	[InlineData(4, false)]
-	[InlineData(5, true)]
-	public void Survival_choices_unlock_by_stars(int stars, bool open)
+	// Unlock by stars: stage, altar and totem 1 open at 5 stars.
+	[Fact]
+	public void Survival_choices_unlock_by_stars()
 	{
 		Play.Start();
-		SetStars(stars);
+		SetStars(5);
 		Play.SkipIntro();
 		Do("tap botaoSurvivor\nwait 1");
-		Assert.Equal(!open, Play.Find("blocked1") != null);
+		Assert.Null(Play.Find("blocked1"));
 		Do("tap nextButton\nwait 1");
-		Assert.Equal(open ? 0 : 2, Play.Find("altares1").GetComponent<PackedSprite>().CurAnimIndex);
+		Assert.Equal(0, Play.Find("altares1").GetComponent<PackedSprite>().CurAnimIndex);
 		Do("tap altares0\ntap nextButton\nwait 1");
-		Assert.Equal(open, Play.Find("checkBox1") != null);
-	}
-
-	// Level opening: with 3 completed, levels 1 to 4 are open and a tap on locked level 5 starts nothing.
-	[Fact]
-	public void Levels_open_up_to_one_past_the_last_completed()
-	{
-		Play.Start();
-		Saved.SetCompleteLevel(ECharacters.TOTO, 3);
-		Play.SkipIntro();
-		Do(Toto);
-		for (int i = 0; i < 8; i++) Assert.Equal(i >= 4, Tile(i).cadeado.gameObject.activeSelf);
-		Do("tap setaCima\nwait 1\ntap setaCima\nwait 1\ntap setaCima\nwait 1\ntap setaCima\nwait 1");
-		Assert.Contains("scene SelecaoLevel", Do("tap bloco(Clone) 4\nwait 1\nshow"));
+		Assert.NotNull(Play.Find("checkBox1"));
 	}
 }

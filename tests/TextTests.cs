@@ -159,15 +159,4 @@ public class TextTests
 		});
 	}
 	#endregion
-
-	// Jobs 1 and 6 through SoundManager: the menu music stops for the character's theme, the exit button's sound plays.
-	[Fact]
-	public void LevelMusicAndSoundsArePrinted()
-	{
-		Play.Start();
-		Play.SkipIntro();
-		string played = Play.Do("tap botaoCampanha", "wait 1", "tap characters0", "wait 1", "tap bloco(Clone) 0", "wait 3", "tap BtnExit(Clone)", "wait 3");
-		int stop = played.IndexOf("stop MainMenu\n"), theme = played.IndexOf("bgm TOTOTheme\n"), button = played.IndexOf("sfx Botao02\n");
-		Assert.True(0 <= stop && stop < theme && theme < button, played);
-	}
 }

@@ -39,7 +39,6 @@ public class WinController : MonoBehaviour
 		}
 		else
 		{
-			SwipeLevel.ingame = true;
 			SwipeLevel.atualLevel = LevelManager.Instance().level - 1;
 			Loading.LoadScene("SelecaoLevel");
 		}
