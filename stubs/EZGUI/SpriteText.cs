@@ -5,11 +5,11 @@ using UnityEngine;
 public class SpriteText : MonoBehaviour
 {
 	public enum Alignment_Type { Left }
-	public enum Anchor_Pos { Upper_Left, Middle_Left }
+	public enum Anchor_Pos { Middle_Left }
 
 	public Alignment_Type alignment = Alignment_Type.Left;
-	public Anchor_Pos anchor = Anchor_Pos.Upper_Left;
-	public string text = "";
+	internal Anchor_Pos anchor = Anchor_Pos.Middle_Left;
+	string text = "";
 
 	public string Text
 	{

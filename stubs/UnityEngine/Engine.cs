@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static Action<string> Print = text => Console.WriteLine(text);
 		/// <summary>An exception thrown by a game message (Unity logs it and goes on); default writes it to stderr.</summary>
 		public static Action<Exception> Error = e => Console.Error.WriteLine("exception: " + e);
-		public static float FrameTime = 1f / 30f;
 		public static string ResourcesPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static string PrefsPath { get { return PlayerPrefs.path; } set { PlayerPrefs.path = value; PlayerPrefs.Load(); } }
 
@@ -64,12 +63,11 @@ namespace UnityEngine
 			try { return prefabs[path](); } finally { assetMode = wasAssetMode; }
 		}
 
-		public static void Run(float seconds) { for (float t = 0; t < seconds - 1e-4f; t += FrameTime) Frame(); }
+		public static void Run(float seconds) { for (float t = 0; t < seconds - 1e-4f; t += Time.frameDelta) Frame(); }
 
 		/// <summary>One frame: Start, fixed steps with physics, Update, Invoke timers, LateUpdate, end-of-frame destroys and level loads.</summary>
 		public static void Frame()
 		{
-			Time.frameDelta = FrameTime;
 			RunStarts();
 			fixedTimeLeft += Time.frameDelta;
 			inFixedStep = true;
@@ -94,7 +92,6 @@ namespace UnityEngine
 				if (!call.target.destroyed) Send(call.target, call.method, null, false);
 			}
 			Broadcast("LateUpdate");
-			Input.EndFrame();
 			foreach (KeyValuePair<Object, float> entry in pendingDestroys.ToList())
 				if (entry.Value <= Time.time + 1e-5f)
 				{
@@ -121,7 +118,7 @@ namespace UnityEngine
 			objects.Clear(); pendingDestroys.Clear(); invokes.Clear(); scenes.Clear(); prefabs.Clear(); awakeQueue.Clear();
 			Resources.loaded.Clear();
 			pendingLevel = null; deferDepth = 0; assetMode = false; fixedTimeLeft = 0;
-			Time.time = Time.fixedTime = 0; Time.frameDelta = FrameTime;
+			Time.time = Time.fixedTime = 0;
 			Input.Reset(); Physics.Reset(); PlayerPrefs.values.Clear();
 			Application.loadedLevelName = "";
 		}

@@ -10,14 +10,12 @@ namespace UnityEngine
 		internal bool activeField = true, keptOnLoad, isAsset;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] componentTypes)
+		public GameObject(string name)
 		{
 			this.name = name;
 			isAsset = Engine.assetMode;
 			components.Add(new Transform { gameObject = this });
 			if (!isAsset) Engine.objects.Add(this);
-			foreach (Type type in componentTypes) AddComponent(type);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -40,8 +38,7 @@ namespace UnityEngine
 			if (wasActive != activeInHierarchy && !isAsset) Engine.ActivationChanged(this, activeInHierarchy);
 		}
 
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type) { return AttachComponent(type, true); }
+		public T AddComponent<T>() where T : Component { return (T)AttachComponent(typeof(T), true); }
 		internal Component AttachComponent(Type type, bool added)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -58,17 +55,17 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() where T : Component
+		internal T[] GetComponents<T>() where T : Component
 		{
 			return components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)c).ToArray();
 		}
-		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
+		internal T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
 		internal Component GetComponentInChildren(Type type)
 		{
 			Component[] all = GetComponentsInChildren(type, false);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
+		internal T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		internal T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
@@ -87,26 +84,15 @@ namespace UnityEngine
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.Collect(type, includeInactive, found);
 		}
 
-		public void SendMessage(string methodName) { Engine.SendToAll(this, methodName, null, false); }
-		public void SendMessage(string methodName, object value) { Engine.SendToAll(this, methodName, value, true); }
+		internal void SendMessage(string methodName) { Engine.SendToAll(this, methodName, null, false); }
+		internal void SendMessage(string methodName, object value) { Engine.SendToAll(this, methodName, value, true); }
 
 
-		/// <summary>Active live object by name, or by a path of names from a root ("a/b").</summary>
+		/// <summary>Active live object by name.</summary>
 		public static GameObject Find(string name)
 		{
-			string[] path = name.Trim('/').Split('/');
 			foreach (GameObject go in Engine.objects)
-			{
-				if (go.destroyed || !go.activeInHierarchy || go.name != path[path.Length - 1]) continue;
-				Transform t = go.transform;
-				bool match = true;
-				for (int i = path.Length - 2; i >= 0 && match; i--)
-				{
-					t = t.parent;
-					match = t != null && t.name == path[i];
-				}
-				if (match && (!name.StartsWith("/") || t.parent == null)) return go;
-			}
+				if (!go.destroyed && go.activeInHierarchy && go.name == name) return go;
 			return null;
 		}
 	}
@@ -119,7 +105,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return attachedTo; } internal set { attachedTo = value; } }
 		public Transform transform { get { return attachedTo.transform; } }
 		public override string name { get { return attachedTo.name; } set { attachedTo.name = value; } }
-		public string tag { get { return attachedTo.tag; } set { attachedTo.tag = value; } }
 		public Renderer renderer { get { return attachedTo.renderer; } }
 		public Collider collider { get { return attachedTo.collider; } }
 		public Rigidbody rigidbody { get { return attachedTo.rigidbody; } }
@@ -130,11 +115,9 @@ namespace UnityEngine
 		internal virtual bool isEnabled { get { return true; } }
 
 		public T GetComponent<T>() where T : Component { return attachedTo.GetComponent<T>(); }
-		public T[] GetComponents<T>() where T : Component { return attachedTo.GetComponents<T>(); }
+		internal T[] GetComponents<T>() where T : Component { return attachedTo.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return attachedTo.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return attachedTo.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { attachedTo.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { attachedTo.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component

@@ -114,7 +114,7 @@ namespace UnityEngine
 			for (Type type = source.GetType(); type != typeof(Component) && type != null; type = type.BaseType)
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (field.IsInitOnly || field.IsNotSerialized) continue;
+					if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					// Stand-in components keep all their state; game scripts copy what Unity serializes.
 					if (type.Assembly != engine && !field.IsPublic) continue;
 					if (typeof(Delegate).IsAssignableFrom(field.FieldType) || typeof(IDictionary).IsAssignableFrom(field.FieldType)) continue;

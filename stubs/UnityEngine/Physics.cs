@@ -8,8 +8,7 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component
@@ -21,8 +20,6 @@ namespace UnityEngine
 		public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Time.fixedDeltaTime; }
 		internal Vector3 Constrained(Vector3 v)
 		{
-			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
-			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
 			return v;
 		}
@@ -62,7 +59,8 @@ namespace UnityEngine
 	/// <summary>Added without a size, it takes the size of the object's text or renderer.</summary>
 	public class BoxCollider : Collider
 	{
-		public Vector3 center, size = Vector3.one;
+		internal Vector3 center;
+		public Vector3 size = Vector3.one;
 		internal override void OnAdded()
 		{
 			TextMesh text = GetComponent<TextMesh>();

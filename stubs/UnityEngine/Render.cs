@@ -83,7 +83,7 @@ namespace UnityEngine
 	public enum ScreenOrientation { Portrait = 1 }
 
 	/// <summary>Fixed portrait screen.</summary>
-	public static class Screen
+	internal static class Screen
 	{
 		public static int width { get { return 640; } }
 		public static int height { get { return 960; } }
@@ -128,10 +128,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), Vector3.forward); }
 	}
 
-	public class AudioClip : Object
-	{
-		internal float length { get { return 1; } }
-	}
+	public class AudioClip : Object { }
 
 	/// <summary>The host hears "bgm NAME" for a looping clip, "sfx NAME" for others, "stop NAME".</summary>
 	public class AudioSource : Behaviour
@@ -139,14 +136,11 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		[NonSerialized] bool playing;
-		[NonSerialized] float startedAt;
 
-		public bool isPlaying { get { return playing && clip != null && (loop || Time.time - startedAt < clip.length); } }
 		public void Play()
 		{
 			if (clip == null) return;
 			playing = true;
-			startedAt = Time.time;
 			Engine.Print((loop ? "bgm " : "sfx ") + clip.name);
 		}
 		public void Stop()

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine 4.x): Time, Input (set by the host), Application, PlayerPrefs, Resources, Debug.
+// Stand-in for the Unity engine (UnityEngine 4.x): Time, Input and Touch (set by the host), Application, PlayerPrefs, TextAsset, Resources.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,53 +17,42 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 	}
 
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Moved }
 	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
-		public Touch(int fingerId, Vector2 position, TouchPhase phase) : this() { this.fingerId = fingerId; this.position = position; this.phase = phase; }
+		public Touch(int fingerId, Vector2 position, TouchPhase phase) : this() { this.fingerId = fingerId; this.position = position; }
 		public int fingerId { get; private set; }
 		public Vector2 position { get; private set; }
-		public TouchPhase phase { get; private set; }
 	}
 
-	/// <summary>Input state the host sets; button/key down and up compare with the previous frame.</summary>
+	/// <summary>Input state the host sets: mouse, touches and tilt; no key is ever pressed, so GetKeyUp is always false.</summary>
 	public static class Input
 	{
 		static bool mouseDown;
 		static Vector3 mouse;
 		static Touch[] touchList = new Touch[0];
 		static Vector3 tilt;
-		static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
 
 		public static void SetMouse(bool down, Vector3 screenPosition) { mouseDown = down; mouse = screenPosition; }
 		public static void SetTouches(params Touch[] touches) { touchList = touches ?? new Touch[0]; }
 		public static void SetAcceleration(Vector3 acceleration) { tilt = acceleration; }
-		public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
 
 		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static Vector3 acceleration { get { return tilt; } }
-		public static bool GetKeyUp(KeyCode key) { return !keys.Contains(key) && keysBefore.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return false; }
 
-		internal static void EndFrame() { keysBefore = new HashSet<KeyCode>(keys); }
 		internal static void Reset()
 		{
 			mouseDown = false; mouse = tilt = Vector3.zero; touchList = new Touch[0];
-			keys.Clear(); keysBefore.Clear();
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
-	public enum SystemLanguage
-	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, Hungarian = 18, Unknown = 40
-	}
+	public enum RuntimePlatform { Android }
+	public enum SystemLanguage { Arabic, English, French, German, Indonesian, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Thai }
 
 	public class AsyncOperation { }
 
@@ -140,16 +129,11 @@ namespace UnityEngine
 			if (Engine.prefabs.ContainsKey(path)) return loaded[path] = Engine.BuildPrefab(path);
 			return loaded[path] = path.StartsWith("Sounds/") ? new AudioClip { name = path.Substring(path.LastIndexOf('/') + 1) } : null;
 		}
-		/// <summary>Every registered prefab and text file under the folder, by path.</summary>
+		/// <summary>Every registered prefab under the folder, by path.</summary>
 		public static Object[] LoadAll(string path)
 		{
 			string prefix = path.TrimEnd('/') + "/";
-			List<string> paths = Engine.prefabs.Keys.Where(p => p.StartsWith(prefix)).ToList();
-			string folder = Path.Combine(Engine.ResourcesPath ?? "", path);
-			if (Directory.Exists(folder))
-				foreach (string file in Directory.GetFiles(folder))
-					paths.Add(prefix + Path.GetFileNameWithoutExtension(file));
-			return paths.Distinct().OrderBy(p => p, StringComparer.Ordinal).Select(p => Load(p)).ToArray();
+			return Engine.prefabs.Keys.Where(p => p.StartsWith(prefix)).OrderBy(p => p, StringComparer.Ordinal).Select(p => Load(p)).ToArray();
 		}
 	}
 }

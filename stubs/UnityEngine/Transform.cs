@@ -1,22 +1,21 @@
 // Stand-in for the Unity engine (UnityEngine 4.x): Transform hierarchy with local and world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Quaternion rotation
+		internal Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		internal Quaternion rotation
 		{
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
@@ -47,7 +46,7 @@ namespace UnityEngine
 		}
 		void SetParent(Transform newParent)
 		{
-			// Added by the example's helper: Unity refuses a transform (or its child) as its own parent; Joggle tries it.
+			// Like Unity, a transform or one of its children is refused as the new parent: the parent stays as it was.
 			for (Transform t = newParent; t != null; t = t.parentTransform) if (t == this) return;
 			Vector3 worldPosition = position, worldScale = lossyScale;
 			Quaternion worldRotation = rotation;
@@ -64,20 +63,12 @@ namespace UnityEngine
 		internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		/// <summary>Direct child by name, or a path of names ("a/b").</summary>
+		/// <summary>Direct child by name.</summary>
 		public Transform Find(string name)
 		{
-			Transform current = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform child in current.children) if (child.name == part && !child.destroyed) { next = child; break; }
-				if (next == null) return null;
-				current = next;
-			}
-			return current;
+			foreach (Transform child in children) if (child.name == name && !child.destroyed) return child;
+			return null;
 		}
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		void Translate(Vector3 translation, Space relativeTo)

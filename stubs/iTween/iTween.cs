@@ -13,7 +13,7 @@ public class iTween : MonoBehaviour
 	#region STATE
 	private string type;
 	private Hashtable args;
-	private bool isLocal, isFloat, started, running, reverse, stopped;
+	private bool isLocal, isFloat, tweenStarted, running, reverse, stopped;
 	private float time = 1f, delayLeft, runningTime, percentage;
 	private EaseType easeType = EaseType.easeOutExpo;
 	private LoopType loopType = LoopType.none;
@@ -59,7 +59,7 @@ public class iTween : MonoBehaviour
 			delayLeft -= Time.deltaTime;
 			if (delayLeft > 0f)
 				return;
-			if (!started)
+			if (!tweenStarted)
 				Begin();
 			running = true;
 		}
@@ -81,7 +81,7 @@ public class iTween : MonoBehaviour
 	/// </summary>
 	private void Begin()
 	{
-		started = true;
+		tweenStarted = true;
 		Transform t = transform;
 		if (type == "value")
 		{
@@ -104,7 +104,7 @@ public class iTween : MonoBehaviour
 			to = new Vector3(ShortestAngle(from.x, to.x), ShortestAngle(from.y, to.y), ShortestAngle(from.z, to.z));
 
 		foreach (iTween other in GetComponents<iTween>())
-			if (other != this && other.type == type && other.started && !other.stopped)
+			if (other != this && other.type == type && other.tweenStarted && !other.stopped)
 				other.Dispose();
 	}
 
