@@ -97,7 +97,7 @@ public static class Program
 	{
 		last = Camera.main.WorldToScreenPoint(world);
 		Input.SetMouse(true, last);
-		Input.SetTouches(new Touch(0, last, TouchPhase.Moved));
+		Input.SetTouches(new Touch(0, last));
 		Engine.Frame();
 	}
 

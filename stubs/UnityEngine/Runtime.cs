@@ -17,12 +17,11 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 	}
 
-	public enum TouchPhase { Moved }
 	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
-		public Touch(int fingerId, Vector2 position, TouchPhase phase) : this() { this.fingerId = fingerId; this.position = position; }
+		public Touch(int fingerId, Vector2 position) : this() { this.fingerId = fingerId; this.position = position; }
 		public int fingerId { get; private set; }
 		public Vector2 position { get; private set; }
 	}
