@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TORVORO;
@@ -93,6 +94,12 @@ public class TextTests
 		public int id;
 	}
 
+	public class WindowsRow
+	{
+		public int id;
+		public float weight;
+	}
+
 	/// <summary>Writes the table into a temporary resources folder, runs the check, restores the folder.</summary>
 	static void WithTable(string name, string table, Action check)
 	{
@@ -157,6 +164,18 @@ public class TextTests
 			Assert.Null(FactoryData<MissingRow>.GetInstance());
 			Assert.Equal(4, FactoryData<MissingRow>.Init("present").GetItemBy("id", 4).id);
 		});
+	}
+	// A table saved with Windows line endings and a trailing newline, read where the decimal separator is a comma.
+	[Fact]
+	public void FactoryDataReadsWindowsLinesAndDottedFloatsInAnyCulture()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
+		try { WithTable("windows", "id\tweight\r\nINT\tFLOAT\r\n1\t1.5\r\n2\t2.25\r\n", () => FactoryData<WindowsRow>.Init("windows")); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		FactoryData<WindowsRow> data = FactoryData<WindowsRow>.GetInstance();
+		Assert.Equal(2, data.GetItemCount());
+		Assert.Equal(new[] { 1.5f, 2.25f }, new[] { data.GetItemAt(0).weight, data.GetItemAt(1).weight });
 	}
 	#endregion
 }

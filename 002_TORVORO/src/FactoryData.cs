@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
@@ -30,13 +31,16 @@ namespace TORVORO
 			m_type = typeof(T);
 			m_list = new List<T>();
 			
-			string[] rows = data.text.Split(new string[]{"\n"}, StringSplitOptions.None);
+			string[] rows = data.text.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.None);
 			
 			string[] fieldNames = rows[0].Split(new string[]{"\t"}, StringSplitOptions.None);
 			string[] fieldTypes = rows[1].Split(new string[]{"\t"}, StringSplitOptions.None);
 			
 			for (int i = 2; i < rows.Length; i++)
 			{
+				// A blank row, such as the one after a trailing newline, holds no item.
+				if (rows[i].Trim().Length == 0)
+					continue;
 				// For a value-type T, default(T) is non-null and is used directly; reference types
 				// get a fresh instance per row.
 				T item = default(T) != null ? default(T) : new T();
@@ -76,7 +80,7 @@ namespace TORVORO
 			            }
 			            else if (fieldType == "FLOAT")
 			            {
-			                valueToAssign = float.Parse(value);
+			                valueToAssign = float.Parse(value, CultureInfo.InvariantCulture);
 			            }
 			            else
 			            {
