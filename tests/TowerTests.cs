@@ -146,12 +146,14 @@ public class TowerTests
 		Assert.Equal(0, Save.Instance().GetCompleteLevel(ECharacters.TOTO));
 	}
 
-	// A tower leaning into a limit collapses: its pieces fall and the level is lost.
+	// The first piece's overhang on the floor starts the lean; a tower leaning into a limit collapses: its pieces fall and
+	// the level is lost.
 	[Fact]
 	public void Tower_leaning_into_a_limit_collapses_and_loses_the_level()
 	{
 		StartLevel(1);
 		Drop(3);
+		Assert.True(FirstFloor.Instance(0).accumulatedPrecision > 0);
 		Drop(-3);
 		HeightManager.lastAdded[0].transform.position += new Vector3(70, 0, 0);
 		Play.Do("wait 1");
@@ -205,7 +207,8 @@ public class TowerTests
 		}
 	}
 
-	// A bomb landing on a tower takes three pieces off each tower with their points, a chance and the multiplier.
+	// A bomb landing on a tower takes three pieces off each tower with their points, a chance and the multiplier; on a block
+	// already hit it drops away.
 	[Fact]
 	public void Bomb_takes_three_pieces_off_each_tower()
 	{
@@ -213,6 +216,14 @@ public class TowerTests
 		for (int i = 0; i < 7; i++) Drop((i % 2 == 0 ? 25 : -25) + i % 4 / 2);
 		Assert.Equal(new[] { 4, 3 }, HeightManager.numOfPieces.ToArray());
 		int chances = Points.chances;
+		// On a block already hit the bomb drops away with its clock stopped, and takes nothing off.
+		HeightManager.lastAdded[1].colidido = true;
+		int printed = Play.Printed.Count;
+		DropOnTower<Bomb>("Bomba", 1, -25);
+		Assert.Contains("stop RelogioBomba01", Play.Printed.GetRange(printed, Play.Printed.Count - printed));
+		HeightManager.lastAdded[1].colidido = false;
+		Assert.Equal(new[] { 4, 3 }, HeightManager.numOfPieces.ToArray());
+		Assert.Equal(chances, Points.chances);
 		DropOnTower<Bomb>("Bomba", 1, -25);
 		Play.Do("wait 1.5");
 		Assert.Equal(new[] { 1, 0 }, HeightManager.numOfPieces.ToArray());

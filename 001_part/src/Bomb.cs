@@ -127,9 +127,9 @@ public class Bomb : BasePiece {
 			float percentual = VerificaPrecisao (colisao);	
 			colidiu = true;
 			
-			// When the overlap is enough but the block has already been hit, nothing happens, and
-			// colidiu stops the bomb from trying again.
-			if (percentual >= 0.45f) 
+			// Enough overlap on a block not yet hit explodes; on a block already hit the bomb drops
+			// away like any other landing, and colidiu stops it from trying again.
+			if (percentual >= 0.45f && !colisao.colidido) 
 			{
 				if(!colisao.colidido)
 				{

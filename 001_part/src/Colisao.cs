@@ -58,6 +58,8 @@ public class Colisao : BasePiece
 		{
 			firstFloor.Add((FirstFloor)allColisao[i]);
 		}
+		// The search order is not the tower order; firstFloor is indexed by numberOfTower - 1.
+		firstFloor.Sort((a, b) => a.numberOfTower - b.numberOfTower);
 
 		// Dual-line construction always plays with two towers; other types keep the inspector
 		// value.
@@ -518,11 +520,11 @@ public class Colisao : BasePiece
 							ObjectsCreator.Instance().towerTwoOk = true;
 						}
 					}
-					if (leftOk){
+					if (leftOk2){
 						accumulatedPrecision += percentL;	
 					}
 					
-					if (rightOk){
+					if (rightOk2){
 						accumulatedPrecision -= percentR;
 					}
 					
