@@ -177,15 +177,18 @@ public class TowerTests
 		}
 	}
 
-	// The cap dropped on a tower below the level's height falls off.
+	// The cap dropped on a tower below the level's height falls off, and a new rope comes.
 	[Fact]
 	public void Cap_fits_only_at_the_levels_height()
 	{
 		StartLevel(1);
 		Drop(0);
 		Drop(1);
+		BasePiece hanging = HeightManager.objectOnRope;
 		FinalPeca cap = DropOnTower<FinalPeca>("totens/char_0/end", 0, 0);
 		Assert.Null(cap.transform.parent);
+		Play.Do("wait 1");
+		Assert.NotSame(hanging, HeightManager.objectOnRope);
 		Assert.Equal(2, HeightManager.numOfPieces[0]);
 		Assert.Equal(GAME_STATE.RUNNING, LevelManager.Instance().gameState);
 	}

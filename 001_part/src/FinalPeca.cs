@@ -156,8 +156,10 @@ public class FinalPeca : BasePiece
                 // maxNumberOfFloors; -1 means no limit, so the cap always misses.
                 if (LevelManager.Instance().maxNumberOfFloors == -1 || (HeightManager.numPiecesHighTower < LevelManager.Instance().maxNumberOfFloors))
                 {
+                    ropeCreator.Invoke("CreateNewRope", 1.0f);
                     Invoke("LostSound", 0.7f);
                     PerdePeca();
+                    LevelManager.Instance().CheckEndGame();
                     return;
                 }
             }
@@ -173,8 +175,10 @@ public class FinalPeca : BasePiece
                     (tower1 == maxFloors && tower2 < maxFloors) ||
                     (tower1 < maxFloors && tower2 == maxFloors))
                 {
+                    ropeCreator.Invoke("CreateNewRope", 1.0f);
                     Invoke("LostSound", 0.7f);
                     PerdePeca();
+                    LevelManager.Instance().CheckEndGame();
                     return;
                 }
             }
