@@ -44,23 +44,33 @@ public class TextTests
 		Assert.Empty(Play.Errors);
 	}
 
-	// GetCorrectText's wrap: a phrase over three lines keeps every letter, even after a line broken on a space.
-	[Fact]
-	public void LabelWrapKeepsEveryLetter()
+	/// <summary>A label of phrase 9 wrapped to maxWidth by GetCorrectText; its lines.</summary>
+	static string[] WrappedLabel(int maxWidth)
 	{
-		Play.Start(language: SystemLanguage.Portuguese);
-		Play.Do("wait 0.1");
 		GameObject g = new GameObject("label");
 		g.AddComponent<MeshRenderer>();
 		TextMesh text = g.AddComponent<TextMesh>();
 		text.characterSize = 0.1f;
 		GetCorrectText label = g.AddComponent<GetCorrectText>();
-		label.numOfFrase = 9; label.texto = text; label.maxWidth = 50; label.ajustText = true;
+		label.numOfFrase = 9; label.texto = text; label.maxWidth = maxWidth; label.ajustText = true;
 		label.eraBoldFont = new Font { name = "eraBold", material = new Material { name = "eraBold" } };
 		Play.Do("wait 0.1");
-		string[] lines = text.text.Split('\n');
+		return text.text.Split('\n');
+	}
+
+	// GetCorrectText's wrap: a phrase over three lines keeps every letter, even after a line broken on a space; on a label
+	// narrower than a word, that word stays whole on its line.
+	[Fact]
+	public void LabelWrapKeepsEveryLetter()
+	{
+		const string phrase = "A areia do deserto é macia. Solte os blocos com cuidado.";
+		Play.Start(language: SystemLanguage.Portuguese);
+		Play.Do("wait 0.1");
+		string[] lines = WrappedLabel(50);
 		Assert.Equal(3, lines.Length);
-		Assert.Equal("A areia do deserto é macia. Solte os blocos com cuidado.", string.Join(" ", lines.Select(l => l.Trim())));
+		Assert.Equal(phrase, string.Join(" ", lines.Select(l => l.Trim())));
+		Assert.Equal(phrase.Replace(" ", ""), string.Concat(WrappedLabel(10)).Replace(" ", ""));
+		Assert.Empty(Play.Errors);
 	}
 
 	// PersonaTalk's wrap: the intro phrase keeps every letter after a line broken on a special character.

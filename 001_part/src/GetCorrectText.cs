@@ -79,13 +79,15 @@ public class GetCorrectText : MonoBehaviour
 			texto.text += wantedText[i];
 			int width = measureWidth();
 			if(width>maxWidth){
-				// Backs up to the last punctuation mark or space so words stay whole; the break
-				// character itself is dropped from the line.
+				// Backs up to the line's last punctuation mark or space so words stay whole; a space
+				// there is dropped, a punctuation mark ends the line. A line with neither stays whole.
 				if(breakOnlyAtSpace && !isSpecialChar(wantedText[i])){
 					int j = i;
-					while(!isSpecialChar(wantedText[j])) j--;
-					texto.text = texto.text.Substring(0,texto.text.Length-1-i+j) ;
-					i = j;
+					while(j > 0 && !isSpecialChar(wantedText[j])) j--;
+					if(texto.text.Length-1-i+j > 0){
+						texto.text = texto.text.Substring(0,texto.text.Length-i+j-(wantedText[j]==' ' ? 1 : 0)) ;
+						i = j;
+					}
 				}
 				
 				// The cut point is counted back from the current line's end (i - j characters

@@ -170,7 +170,8 @@ public class PersonaTalk : MonoBehaviour {
 						newCursor--;
 					}
 					if (texto.text.Length - 1 - cursor + newCursor > 0) {
-						texto.text = texto.text.Substring (0, texto.text.Length - 1 - cursor + newCursor);
+						// A space at the break is dropped; a punctuation mark stays at the line's end.
+						texto.text = texto.text.Substring (0, texto.text.Length - cursor + newCursor - (text[newCursor] == ' ' ? 1 : 0));
 						cursor = newCursor;
 					}
 				}

@@ -30,9 +30,13 @@ public class Test : MonoBehaviour
 			if(width>maxWidth){
 				if(breakOnlyAtSpace && !isSpecialChar(wantedText[i])){
 					int j = i;
-					while(!isSpecialChar(wantedText[j])) j--;
-					text.text = text.text.Substring(0,j-fullText.Length) ;
-					i = j;
+					while(j > 0 && !isSpecialChar(wantedText[j])) j--;
+					// Counted back from the line's end; a space at the break is dropped, a
+					// punctuation mark ends the line, and a line with neither stays whole.
+					if(text.text.Length-1-i+j > 0){
+						text.text = text.text.Substring(0,text.text.Length-i+j-(wantedText[j]==' ' ? 1 : 0)) ;
+						i = j;
+					}
 				}
 				
 				fullText = fullText + text.text + "\n";
