@@ -168,14 +168,23 @@ public class MenuTests
 		Assert.Empty(Play.Errors);
 	}
 
-	// SliceRope cuts the touched segment only: the ones below fall with the logo and go once it lands, the ones above stay.
+	// SliceRope cuts the held segment only, and only of its own rope: the ones below fall with the logo and go once it lands,
+	// the ones above stay.
 	// MenuSecond is the menu without the intro; SliceButtonRope: cutting the lower rope drops only its button; cutting the
 	// upper one drops both.
 	[Fact]
 	public void Rope_cut_takes_only_the_touched_segment()
 	{
 		Play.Start();
-		string cut = Play.Do("wait 1", "swipe Corda7");
+		Transform logo = Play.Find("logo").transform;
+		logo.parent = null;
+		GameObject other = (GameObject)Object.Instantiate(Play.Find("Corda"));
+		logo.parent = Play.Find("Corda").transform;
+		other.transform.position += new Vector3(-3, 0, 0);
+		other.GetComponent<SliceRope>().nomeCorda = other.name;
+		string cut = Play.Do("wait 1", "tap Corda7");
+		Assert.NotNull(other.transform.Find("Corda6"));
+		Object.DestroyImmediate(other);
 		Assert.Equal(6, Count(cut, "sfx CorteCorda01"));
 		Assert.Null(Play.Find("Corda7"));
 		Assert.Equal("logo", Play.Find("Corda6").transform.parent.name);

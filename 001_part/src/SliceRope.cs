@@ -57,8 +57,8 @@ public class SliceRope : MonoBehaviour
         {
             for (int i = 0; i < hits.Length; i++)
             {
-                // Only the first hit tagged "corda" is cut per hold event.
-                if (hits[i].collider.gameObject.tag == "corda")
+                // Only the first hit tagged "corda" on this rope is cut per hold event.
+                if (hits[i].collider.gameObject.tag == "corda" && hits[i].collider.transform.parent == GameObject.Find(nomeCorda).transform)
                 {
                     this.Corta(hits[i].collider.gameObject);
                     break;
