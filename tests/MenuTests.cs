@@ -168,6 +168,16 @@ public class MenuTests
 		Assert.Empty(Play.Errors);
 	}
 
+	// The clouds' random floats (RandomManager) spread over their whole range, none piled on a fractional minimum.
+	[Fact]
+	public void Random_floats_spread_over_their_range()
+	{
+		List<float> draws = new List<float>();
+		for (int i = 0; i < 10; i++) { draws.Add(RandomManager.Rnd(0.5f, 0.6f)); System.Threading.Thread.Sleep(2); }
+		Assert.All(draws, r => Assert.InRange(r, 0.5f, 0.6f));
+		Assert.True(draws.Count(r => r > 0.5f) >= 8, string.Join(" ", draws));
+	}
+
 	// SliceRope cuts the held segment only, and only of its own rope: the ones below fall with the logo and go once it lands,
 	// the ones above stay.
 	// MenuSecond is the menu without the intro; SliceButtonRope: cutting the lower rope drops only its button; cutting the

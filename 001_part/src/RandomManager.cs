@@ -24,11 +24,11 @@ public class RandomManager : MonoBehaviour
     public static float Rnd(float min, float max)
     {
         float auxmax = max;
-        // Only max is scaled; min is used unscaled, e.g. 0.5 to 2 draws an integer in [0, 2000000)
-        // and divides it back down, and the clamp then raises small results to 0.5.
+        // Both ends are scaled, e.g. 0.5 to 2 draws an integer in [500000, 2000000) and divides
+        // it back down; the clamp keeps the result within min and max.
         max *= 1000000;
         System.Random rnd = new System.Random(System.DateTime.Now.Millisecond);
-        int numreal = rnd.Next(Mathf.FloorToInt(min), Mathf.FloorToInt(max));
+        int numreal = rnd.Next(Mathf.FloorToInt(min * 1000000), Mathf.FloorToInt(max));
 
         float result = numreal * 1f / 1000000f;//toda a parte decimal aqui
         result = Mathf.Clamp(result, min, auxmax);
