@@ -77,10 +77,10 @@ public class ColisaoTrigger : BasePiece2
                 {
                     rigidbody.useGravity = false;
                 }
-                // The lift speed drops by 10 each frame rather than over time, so the rise depends
-                // on frame rate.
+                // The lift speed drops by 300 a second (10 a frame at 30 fps), so it stays above
+                // zero over the 0.4 s lift at any frame rate.
                 transform.Translate(0 * lostPieceIncrease * Time.deltaTime, lostPieceIncrease * Time.deltaTime, -0.5f);
-                lostPieceIncrease -= 10;
+                lostPieceIncrease -= 300 * Time.deltaTime;
             }
         }
         float parentRotation = 0;

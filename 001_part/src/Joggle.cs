@@ -36,12 +36,12 @@ public class Joggle : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// On landing on objToCollider, x and z snap to 0, the rigidbody is removed to stop physics,
+	/// On landing on objToCollider, it is attached to it, x and z snap to 0, the rigidbody is removed to stop physics,
 	/// and colidiu releases the camera.
 	/// </summary>
 	void OnCollisionEnter(Collision other){
 		if(other.gameObject == objToCollider){
-			transform.parent = transform;
+			transform.parent = other.transform;
 			transform.position = new Vector3(0, transform.position.y, 0);
 			Destroy(rigidbody);
 			colidiu = true;

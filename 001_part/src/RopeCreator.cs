@@ -73,9 +73,9 @@ public class RopeCreator : BaseRopeCreator
                 ChangeWind();
             }
 
-            if ((windTime >= 5 && windTime <= 5.01f) ||
-                (windTime >= 10 && windTime <= 10.01f) ||
-                (windTime >= 15 && windTime <= 15.01f))
+            if ((windTime >= 5 && windTime - Time.deltaTime < 5) ||
+                (windTime >= 10 && windTime - Time.deltaTime < 10) ||
+                (windTime >= 15 && windTime - Time.deltaTime < 15))
             {
                 if (wantedWindPower != 0)
                     VisualWindManager.Instance().CreateWinds(wantedWindPower);

@@ -126,11 +126,10 @@ public class RopeCreator2 : BaseRopeCreator
                 ChangeWind();
             }
 
-            // Gusts are shown at 5, 10 and 15 s. Only a frame whose accumulated time lands inside
-            // the 0.01 s window triggers one.
-            if ((windTime >= 5 && windTime <= 5.01f) ||
-                (windTime >= 10 && windTime <= 10.01f) ||
-                (windTime >= 15 && windTime <= 15.01f))
+            // Gusts are shown at 5, 10 and 15 s, on the frame whose accumulated time passes each.
+            if ((windTime >= 5 && windTime - Time.deltaTime < 5) ||
+                (windTime >= 10 && windTime - Time.deltaTime < 10) ||
+                (windTime >= 15 && windTime - Time.deltaTime < 15))
             {
                 if (wantedWindPower != 0)
                     VisualWindManager.Instance().CreateWinds(wantedWindPower);
@@ -155,10 +154,13 @@ public class RopeCreator2 : BaseRopeCreator
     /// </summary>
     void RopeSwing()
     {
-        // Both timers advance by fixedDeltaTime once per Update call, so the swing speed follows
-        // the frame count, not elapsed time.
-        timeSin += UnityEngine.Time.fixedDeltaTime;
-        timeCos += UnityEngine.Time.fixedDeltaTime;
+        // While paused the swing freezes. Its timers use deltaTime, so the speed follows real
+        // time.
+        if (PauseManager.Instance()._isPaused)
+            return;
+
+        timeSin += UnityEngine.Time.deltaTime;
+        timeCos += UnityEngine.Time.deltaTime;
 
         // Wind and tilt each move 2.5% of the way to their target per frame, so changes fade in
         // instead of snapping.

@@ -445,6 +445,9 @@ public class SwipeLevel : MonoBehaviour
 		if(PauseManager.Instance().isPaused) return;
 		
 		initTouchPosition = Camera.main.ScreenToWorldPoint(TouchManager.GetFingerByID(fingerID).position);
+		// A gesture with no hold frame (or an arrow tap) ends where it began, not where the
+		// last gesture did.
+		atualTouchPosition = initTouchPosition;
 		// Stores the offset so the list keeps its grab point instead of jumping to the finger.
 		offSet = gameObject.transform.position - initTouchPosition;
 		

@@ -172,8 +172,8 @@ public class SwipePersonagem : MonoBehaviour {
 			
 		} while(swap);
 		
-		// atualTouchPosition is written only in OnHold, so difX measures from the last held
-		// position.
+		// atualTouchPosition starts at the touch and follows the finger in OnHold, so difX
+		// measures from the last held position.
 		finalTouchPosition = atualTouchPosition;
 		// A positive difX means the finger moved left, which steps to the next slot to the right.
 		float difX = initTouchPosition.x - finalTouchPosition.x;
@@ -330,6 +330,9 @@ public class SwipePersonagem : MonoBehaviour {
             // Stops any snap tween so the drag starts from where the strip is now.
             iTween.Stop(this.gameObject);
             initTouchPosition = Camera.main.ScreenToWorldPoint(TouchManager.GetFingerByID(fingerID).position);
+			// A gesture with no hold frame (or an arrow tap) ends where it began, not where the
+			// last gesture did.
+			atualTouchPosition = initTouchPosition;
 			// Keeps the grabbed point under the finger. With the strip at -4 and the finger at 1,
 			// the offset is -5; moving the finger to 0 puts the strip at -5.
 			offSet = gameObject.transform.position - initTouchPosition;

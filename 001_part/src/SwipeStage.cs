@@ -309,6 +309,9 @@ public class SwipeStage : MonoBehaviour {
 		{
 			iTween.Stop(this.gameObject);
 			initTouchPosition = Camera.main.ScreenToWorldPoint(TouchManager.GetFingerByID(fingerID).position);
+			// A gesture with no hold frame (or an arrow tap) ends where it began, not where the
+			// last gesture did.
+			atualTouchPosition = initTouchPosition;
 			// Keeps the grabbed point under the finger while dragging.
 			offSet = gameObject.transform.position - initTouchPosition;
 			
