@@ -131,14 +131,11 @@ public class Bomb : BasePiece {
 			// away like any other landing, and colidiu stops it from trying again.
 			if (percentual >= 0.45f && !colisao.colidido) 
 			{
-				if(!colisao.colidido)
-				{
-					colisao.tempduplicator = 1;
-					Points.Instance().chances--;
-					Points.Instance().duplicator = 1;
-					SoundManager.StopBGM("RelogioBomba01");
-					Explosion ();
-				}
+				colisao.tempduplicator = 1;
+				Points.Instance().chances--;
+				Points.Instance().duplicator = 1;
+				SoundManager.StopBGM("RelogioBomba01");
+				Explosion ();
 			}
 			else
 			{
