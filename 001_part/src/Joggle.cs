@@ -36,8 +36,8 @@ public class Joggle : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// On landing on objToCollider, it is attached to it, x and z snap to 0, the rigidbody is removed to stop physics,
-	/// and colidiu releases the camera.
+	/// On landing on objToCollider, it is attached to it, x and z snap to 0, the rigidbody is
+	/// removed to stop physics, and colidiu releases the camera.
 	/// </summary>
 	void OnCollisionEnter(Collision other){
 		if(other.gameObject == objToCollider){
