@@ -18,19 +18,19 @@ public class BlinkPoints : MonoBehaviour {
 	//tempo para chamar a animação de pontos
 	private float timeToChanceAnimation = 0;
 
-	private float alphaOriginal = 1;
+	private float alpha = 1;
 
 	// Use this for initialization
 	void Start () {
 		ps = GetComponent<PackedSprite>();
 
-		alphaOriginal = 1;
+		alpha = 1;
 
 		c = renderer.material.color;
 		s = slice.renderer.material.color;
 
-		c.a = alphaOriginal;
-		s.a = alphaOriginal;
+		c.a = alpha;
+		s.a = alpha;
 		
 		renderer.material.color = c;
 		slice.renderer.material.color = s;
@@ -73,14 +73,14 @@ public class BlinkPoints : MonoBehaviour {
 	private void BlinkDown(){
 		// Alpha falls by 1 per second, so one fade takes about a second and a full blink about
 		// two.
-		alphaOriginal -= Time.deltaTime;
-		c.a = alphaOriginal;
-		s.a = alphaOriginal;
+		alpha -= Time.deltaTime;
+		c.a = alpha;
+		s.a = alpha;
 		
 		renderer.material.color = c;
 		slice.renderer.material.color = s;
 
-		if(alphaOriginal <= 0){
+		if(alpha <= 0){
 			up = true;
 			// Counts completed fades. The third one triggers DestroySlice in Update.
 			toDestroy ++;
@@ -88,14 +88,14 @@ public class BlinkPoints : MonoBehaviour {
 	}
 
 	private void BlinkUp(){
-		alphaOriginal += Time.deltaTime;
-		c.a = alphaOriginal;
-		s.a = alphaOriginal;
+		alpha += Time.deltaTime;
+		c.a = alpha;
+		s.a = alpha;
 		
 		renderer.material.color = c;
 		slice.renderer.material.color = s;
 
-		if(alphaOriginal >= 1){
+		if(alpha >= 1){
 			up = false;
 		}
 	}

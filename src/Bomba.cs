@@ -92,7 +92,7 @@ public class Bomba : BasePiece2
     #endregion
 
     void OnCollisionEnter(Collision other) {
-        Floor teste = other.gameObject.GetComponent<Floor>();
+        Floor hitFloor = other.gameObject.GetComponent<Floor>();
         ColisaoTrigger colisaoTrigger = other.gameObject.GetComponent<ColisaoTrigger>();
         InvisibleBlock invisivelBlock = other.gameObject.GetComponent<InvisibleBlock>();
 
@@ -100,7 +100,7 @@ public class Bomba : BasePiece2
             return;
         }
 
-        if (teste != null || invisivelBlock != null) {
+        if (hitFloor != null || invisivelBlock != null) {
             colidiu = true;
             PerdePeca();
             SoundManager.StopBGM("RelogioBomba01");

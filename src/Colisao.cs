@@ -53,10 +53,10 @@ public class Colisao : BasePiece
 		rigidbody.isKinematic=true;
 		
 		
-		Object [] allColisao = GameObject.FindObjectsOfType(typeof (FirstFloor));
-		for (int i=0; i< allColisao.Length; i++)
+		Object [] allFirstFloors = GameObject.FindObjectsOfType(typeof (FirstFloor));
+		for (int i=0; i< allFirstFloors.Length; i++)
 		{
-			firstFloor.Add((FirstFloor)allColisao[i]);
+			firstFloor.Add((FirstFloor)allFirstFloors[i]);
 		}
 		// The search order is not the tower order; firstFloor is indexed by numberOfTower - 1.
 		firstFloor.Sort((a, b) => a.numberOfTower - b.numberOfTower);
@@ -285,8 +285,8 @@ public class Colisao : BasePiece
 
 	private void EncaixeSound() {
 		// Random.Range with ints excludes the upper bound, so the suffix is 1 to 4.
-		int t = UnityEngine.Random.Range(1, 5);
-		SoundManager.PlaySFX("Encaixe" + LevelManager.Instance().numberOfPersonagem + t);
+		int numberOfSound = UnityEngine.Random.Range(1, 5);
+		SoundManager.PlaySFX("Encaixe" + LevelManager.Instance().numberOfPersonagem + numberOfSound);
 	}
 
 	private void LostSound() {
@@ -316,7 +316,7 @@ public class Colisao : BasePiece
 	void OnCollisionEnter(Collision other)
 	{		
 		Floor floor = other.gameObject.GetComponent<Floor>();
-		Colisao teste = other.gameObject.GetComponent<Colisao>();
+		Colisao hitPiece = other.gameObject.GetComponent<Colisao>();
 		FirstFloor hitFirstFloor = other.gameObject.GetComponent<FirstFloor>();
 		PolygonObject poly = other.collider.gameObject.GetComponent<PolygonObject>();
 		if (colidiu){ return;}
@@ -336,15 +336,15 @@ public class Colisao : BasePiece
 		
 		if (this.rigidbody!=null){		
 
-			if (teste!=null){
+			if (hitPiece!=null){
 				colidiu = true;
-				float percent = VerificaPrecisao(teste);
+				float percent = VerificaPrecisao(hitPiece);
 
 				 semAjuste =  dentro;
 				
 				// A fit under 0.45, or landing on a piece that already carries one, is a miss that
 				// costs a chance and resets the multiplier to 1.
-				if (percent <0.45f || (percent >=0.45f && teste.colidido)){
+				if (percent <0.45f || (percent >=0.45f && hitPiece.colidido)){
 					SoundManager.PlaySFX("PerdeChance01");
 					Points.Instance().chances--;
 					duplicator = 1;
@@ -354,9 +354,9 @@ public class Colisao : BasePiece
 					PerdePeca();
 					return;
 				}
-				else if (percent >=0.45f && !teste.colidido){	
+				else if (percent >=0.45f && !hitPiece.colidido){	
 					EncaixeSound();
-					this.numberOfTower = teste.numberOfTower;
+					this.numberOfTower = hitPiece.numberOfTower;
 					
 					// In dual-line mode a piece may not exceed the tower's floor limit and may not
 					// land on the tower that is already one or more pieces taller.
@@ -388,7 +388,7 @@ public class Colisao : BasePiece
 						}
 					}
 
-					teste.colidido=true;
+					hitPiece.colidido=true;
 					canRotate = false;
 					transform.parent = other.transform;
 					HeightManager.SetLastAdded(firstFloor[numberOfTower-1]);					
@@ -559,10 +559,10 @@ public class Colisao : BasePiece
 				transform.localEulerAngles=Vector3.zero;
 				transform.localPosition = new Vector3(transform.localPosition.x, poly.localTopY+(localTopY-localBottonY)/2, transform.localPosition.z);
 
-				if (teste!=null){	
-					VerificaPrecisao(teste);
+				if (hitPiece!=null){	
+					VerificaPrecisao(hitPiece);
 					comAjuste = dentro;
-					ReajustaPeca(teste);
+					ReajustaPeca(hitPiece);
 				}
 
 			}

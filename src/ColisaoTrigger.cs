@@ -46,9 +46,9 @@ public class ColisaoTrigger : BasePiece2
         floor = GameObject.Find("floor_" + (int)LevelManager.Instance().personagem[0] + "(Clone)").GetComponent<Floor>();
 
 
-        Object[] allColisao = GameObject.FindObjectsOfType(typeof(ColliderTrigger));
-        for (int i = 0; i < allColisao.Length; i++) {
-            cotr.Add((ColliderTrigger)allColisao[i]);
+        Object[] allColliderTriggers = GameObject.FindObjectsOfType(typeof(ColliderTrigger));
+        for (int i = 0; i < allColliderTriggers.Length; i++) {
+            cotr.Add((ColliderTrigger)allColliderTriggers[i]);
         }
 
         ConstructionManager.typeOfPeca = typeOfFloor;
@@ -178,8 +178,8 @@ public class ColisaoTrigger : BasePiece2
     }
 
     private void EncaixeSound() {
-        int t = UnityEngine.Random.Range(1, 5);
-        SoundManager.PlaySFX("Encaixe" + LevelManager.Instance().numberOfPersonagem + t);
+        int numberOfSound = UnityEngine.Random.Range(1, 5);
+        SoundManager.PlaySFX("Encaixe" + LevelManager.Instance().numberOfPersonagem + numberOfSound);
     }
 
     private void LostSound() {
@@ -218,7 +218,7 @@ public class ColisaoTrigger : BasePiece2
     #endregion
 
     void OnCollisionEnter(Collision other) {
-        Floor teste = other.gameObject.GetComponent<Floor>();
+        Floor hitFloor = other.gameObject.GetComponent<Floor>();
         ColisaoTrigger colisaoTrigger = other.gameObject.GetComponent<ColisaoTrigger>();
         InvisibleBlock invisivelBlock = other.gameObject.GetComponent<InvisibleBlock>();
 
@@ -233,7 +233,7 @@ public class ColisaoTrigger : BasePiece2
         }
         // On the ground, with two or fewer floors built, the miss is delayed 0.095 seconds so a
         // slot trigger can still claim the piece and cancel it.
-        if (teste != null) {
+        if (hitFloor != null) {
             if (ConstructionManager.numberOfFloors <= 2) {
                 EncaixeSound();
                 transform.localEulerAngles = Vector3.zero;
@@ -271,13 +271,13 @@ public class ColisaoTrigger : BasePiece2
 
             colidiu = true;
             colidiuTrigger = true;
-            bool temp = VerificaPrecisao(cT);
+            bool goodFit = VerificaPrecisao(cT);
             float x = cT.gameObject.transform.position.x;
             float y = cT.gameObject.transform.position.y;
 
 
 
-            if (temp && cT.typeOfCollider == typeOfFloor && cT.line == ConstructionManager.visibleLine && cT.colidiu == false) {
+            if (goodFit && cT.typeOfCollider == typeOfFloor && cT.line == ConstructionManager.visibleLine && cT.colidiu == false) {
 
                 line = cT.line;
 

@@ -254,16 +254,16 @@ public class ConstructionManager
     {
         get
         {
-            int num = 0;
+            int count = 0;
 
             for (int i = 0; i < pecasPosicionadas.Count; i++)
             {
                 if (pecasPosicionadas[i] != null)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
     }
 

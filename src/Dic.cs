@@ -119,51 +119,51 @@ public class Dic
 
             if (value.getID() == id)
             {
-                int text = 0;
+                int fontSize = 0;
                 switch (s_idioma)
                 {
                     case LANGUAGE.ENGLISH:
-                        text = value.getTextEnglishFontSize();
+                        fontSize = value.getTextEnglishFontSize();
                         break;
                     case LANGUAGE.PORTUGUESE:
-                        text = value.getTextPortugueseFontSize();
+                        fontSize = value.getTextPortugueseFontSize();
                         break;
                     case LANGUAGE.GERMANIC:
-                        text = value.getTextGermanyFontSize();
+                        fontSize = value.getTextGermanyFontSize();
                         break;
                     case LANGUAGE.JAPANESE:
-                        text = value.getTextJapaneseFontSize();
+                        fontSize = value.getTextJapaneseFontSize();
                         break;
                     case LANGUAGE.RUSSIAN:
-                        text = value.getTextRussianFontSize();
+                        fontSize = value.getTextRussianFontSize();
                         break;
                     case LANGUAGE.ARABIC:
-                        text = value.getTextArabicFontSize();
+                        fontSize = value.getTextArabicFontSize();
                         break;
                     case LANGUAGE.SPANISH:
-                        text = value.getTextSpanishFontSize();
+                        fontSize = value.getTextSpanishFontSize();
                         break;
                     case LANGUAGE.THAI:
-                        text = value.getTextThaiFontSize();
+                        fontSize = value.getTextThaiFontSize();
                         break;
                     case LANGUAGE.INDO:
-                        text = value.getTextIndoFontSize();
+                        fontSize = value.getTextIndoFontSize();
                         break;
                     case LANGUAGE.FRENCH:
-                        text = value.getTextFrenchFontSize();
+                        fontSize = value.getTextFrenchFontSize();
                         break;
                     case LANGUAGE.ITALIAN:
-                        text = value.getTextItalianFontSize();
+                        fontSize = value.getTextItalianFontSize();
                         break;
                     case LANGUAGE.HINDI:
-                        text = value.getTextHindiFontSize();
+                        fontSize = value.getTextHindiFontSize();
                         break;
                     default:
-                        text = value.getTextEnglishFontSize();
+                        fontSize = value.getTextEnglishFontSize();
                         break;
                 }
 
-                return text;
+                return fontSize;
             }
         }
 

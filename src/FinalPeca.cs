@@ -74,17 +74,17 @@ public class FinalPeca : BasePiece
             return;
         }
 
-        float xAngle = 0;
+        float parentRotation = 0;
 
         // Cancels the summed z rotation of all parents so the piece stays upright while swinging.
         Transform parent = transform;
         while (parent.parent != null)
         {
             parent = parent.parent;
-            xAngle += parent.localEulerAngles.z;
+            parentRotation += parent.localEulerAngles.z;
         }
 
-        transform.localEulerAngles = new Vector3(0, 0, 360 - xAngle);
+        transform.localEulerAngles = new Vector3(0, 0, 360 - parentRotation);
     }
 
      
@@ -108,8 +108,8 @@ public class FinalPeca : BasePiece
     }
     void EncaixeSound()
     { 
-        int num = UnityEngine.Random.Range(1, 5);
-        SoundManager.PlaySFX("Encaixe" + LevelManager.Instance().numberOfPersonagem + num);
+        int numberOfSound = UnityEngine.Random.Range(1, 5);
+        SoundManager.PlaySFX("Encaixe" + LevelManager.Instance().numberOfPersonagem + numberOfSound);
     }
 
     void LostSound()

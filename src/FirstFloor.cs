@@ -238,15 +238,15 @@ public class FirstFloor : PolygonObject
         Transform[] filhos = GetComponentsInChildren<Transform>();
 
 
-        int count2 = 0;
+        int collapseIndex = 0;
         // Collapses from the end of the hierarchy, 0.4 s apart per piece.
         for (int i = filhos.Length - 1; i >= 0; i--)
         {
             Colisao colisao = filhos[i].GetComponent<Colisao>();
             if (colisao != null)
             {
-                colisao.Invoke("Collapse", 0.4f * count2);
-                count2++;
+                colisao.Invoke("Collapse", 0.4f * collapseIndex);
+                collapseIndex++;
             }
         }
 

@@ -66,19 +66,19 @@ public class HeightManager
     {
         get
         {
-            int numberOftower = 0;
+            int towerIndex = 0;
             if (LevelManager.Instance().constructionType == CONSTRUCTION_TYPE.LINE)
             {
                 if (HeightManager.numOfPieces[0] < HeightManager.numOfPieces[1])
-                    numberOftower = 1;
+                    towerIndex = 1;
                 else if (LevelManager.Instance().constructionType == CONSTRUCTION_TYPE.LINE_DUAL)
                 {
                     if (HeightManager.numOfPieces[0] > HeightManager.numOfPieces[1])
-                        numberOftower = 1;
+                        towerIndex = 1;
                 }
             }
 
-            return HeightManager.numOfPieces[numberOftower];
+            return HeightManager.numOfPieces[towerIndex];
         }
     }
 

@@ -42,8 +42,8 @@ public class ObjectsCreator : MonoBehaviour
 
         PauseManager pause = PauseManager.Instance();
 
-        BaseRopeCreator siroCreator = ropeCreator.GetComponent<RopeCreator>();
-        BaseRopeCreator siroCreatorNew = ropeCreator.GetComponent<RopeCreator2>();
+        BaseRopeCreator towerRopeCreator = ropeCreator.GetComponent<RopeCreator>();
+        BaseRopeCreator constructionRopeCreator = ropeCreator.GetComponent<RopeCreator2>();
 
         BaseMoveCamera moveCameraCreator = moveCamera.GetComponent<MoveCamera>();
         BaseMoveCamera moveCameraCreatorNew = moveCamera.GetComponent<MoveCameraNew>();
@@ -52,8 +52,8 @@ public class ObjectsCreator : MonoBehaviour
 
         // Type 1 keeps RopeCreator and destroys RopeCreator2; type 2 keeps RopeCreator2. The
         // destroyed one is always the one not passed to SetSingleton.
-        temp = gameType == 1 ? siroCreatorNew : siroCreator;
-        BaseRopeCreator.SetSingleton(gameType != 1 ? siroCreatorNew : siroCreator);
+        temp = gameType == 1 ? constructionRopeCreator : towerRopeCreator;
+        BaseRopeCreator.SetSingleton(gameType != 1 ? constructionRopeCreator : towerRopeCreator);
         Destroy(temp);
 
         if (LevelManager.Instance().constructionType == CONSTRUCTION_TYPE.CONSTRUCTION)

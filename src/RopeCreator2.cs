@@ -144,8 +144,8 @@ public class RopeCreator2 : BaseRopeCreator
     {
         if (LevelManager.Instance().gameState == GAME_STATE.RUNNING)
         {
-            int _one = UnityEngine.Random.Range(1, 6);
-            SoundManager.PlaySFX("BalancaCorda0" + _one);
+            int numberOfSound = UnityEngine.Random.Range(1, 6);
+            SoundManager.PlaySFX("BalancaCorda0" + numberOfSound);
         }
     }
 
@@ -185,15 +185,15 @@ public class RopeCreator2 : BaseRopeCreator
     {
         // colliderR holds the prefabs from the character folder, and colliderS holds the
         // ColliderTrigger objects in the scene.
-        Object[] cachesinRopesObjects = FindObjectsOfType(typeof(ColliderTrigger));
+        Object[] colliderTriggerObjects = FindObjectsOfType(typeof(ColliderTrigger));
         Object[] auxs = Resources.LoadAll(path);
 
         for (int i = 0; i < auxs.Length; i++)
             colliderR.Add((GameObject)auxs[i]);
 
-        for (int i = 0; i < cachesinRopesObjects.Length; i++)
+        for (int i = 0; i < colliderTriggerObjects.Length; i++)
         {
-            GameObject g = ((ColliderTrigger)cachesinRopesObjects[i]).gameObject;
+            GameObject g = ((ColliderTrigger)colliderTriggerObjects[i]).gameObject;
             colliderS.Add(g);
         }
         bool aux = false;

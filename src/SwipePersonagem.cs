@@ -100,14 +100,14 @@ public class SwipePersonagem : MonoBehaviour {
 		
 	}
 
-	private void SwipePersonagens(float posX, float vel){
+	private void SwipePersonagens(float posX, float time){
 		
 		setaEsq.SetActive(false);
 		setaDir.SetActive(false);
 		
 		Hashtable args = new Hashtable();
 		args["x"] = posX;
-		args["time"] = vel;
+		args["time"] = time;
 		// The arrows are hidden while moving and come back only from VoltaSeta when the tween
 		// completes.
 		args["oncomplete"] = "VoltaSeta";
@@ -195,17 +195,17 @@ public class SwipePersonagem : MonoBehaviour {
 		
 			for(int i = 0; i < characters.Length; i++) {
 				
-				Vector3 worldPos = Camera.main.WorldToViewportPoint(characters[i].transform.position);
+				Vector3 viewportPos = Camera.main.WorldToViewportPoint(characters[i].transform.position);
 				
 				// Viewport x between -0.1 and 1.1 means the character is on screen or just past an
 				// edge.
-				if(worldPos.x < 1.1f && worldPos.x > -0.1f && Mathf.Abs(difX) >= maxDistanciaDoToque){
+				if(viewportPos.x < 1.1f && viewportPos.x > -0.1f && Mathf.Abs(difX) >= maxDistanciaDoToque){
 					SwipePersonagens(posChar[i]);
 				}
 				
 				if((velToque < velToqueMax) 
 					   && Mathf.Abs(difX) < maxDistanciaDoToque 
-					&& worldPos.x < 1.1f && worldPos.x > -0.1f){
+					&& viewportPos.x < 1.1f && viewportPos.x > -0.1f){
 					//Direita
 					if(difX >= distanciaDoToque){
 						if(i+1 <= posChar.Length - 1)

@@ -93,14 +93,14 @@ public class SwipeStage : MonoBehaviour {
 		
 	}
 	
-	private void SwipePersonagens(float posX, float vel){
+	private void SwipePersonagens(float posX, float time){
 		
 		setaDir.SetActive(false);
 		setaEsq.SetActive(false);
 		
 		Hashtable args = new Hashtable();
 		args["x"] = posX;
-		args["time"] = vel;
+		args["time"] = time;
 		args["oncomplete"] = "VoltaSeta";
 		args["oncompletetarget"] = this.gameObject;
 		
@@ -186,9 +186,9 @@ public class SwipeStage : MonoBehaviour {
 		
 			for(int i = 0; i < stages.Length; i++) {
 				
-				Vector3 worldPos = Camera.main.WorldToViewportPoint(stages[i].transform.position);
+				Vector3 viewportPos = Camera.main.WorldToViewportPoint(stages[i].transform.position);
 				
-				if(worldPos.x < 1.1f && worldPos.x > -0.1f && Mathf.Abs(difX) >= maxDistanciaDoToque){
+				if(viewportPos.x < 1.1f && viewportPos.x > -0.1f && Mathf.Abs(difX) >= maxDistanciaDoToque){
 					SwipePersonagens(posStage[i]);
 				}
 				
@@ -196,7 +196,7 @@ public class SwipeStage : MonoBehaviour {
 				// stage.
 				if((velToque < velToqueMax) 
 				   && Mathf.Abs(difX) < maxDistanciaDoToque 
-				   && worldPos.x < 1.1f && worldPos.x > -0.1f){
+				   && viewportPos.x < 1.1f && viewportPos.x > -0.1f){
 					//Direita
 					if(difX >= distanciaDoToque){
 						if(i+1 <= posStage.Length - 1)
