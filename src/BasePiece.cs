@@ -172,9 +172,7 @@ public class BasePiece : PolygonObject
 		if (GetType() == typeof(Colisao)) 
 		{
 			Colisao colisao = (Colisao) this;
-			int h = colisao.numberOfTower-1;
-			
-			HeightManager.SetLastAdded(h);
+			HeightManager.SetLastAdded(colisao.numberOfTower-1);
 			BaseRopeCreator.Instance<RopeCreator>().SetNewPosition();
 			// The negated score for this piece is handed to Points to take back what it earned.
 			Points.Instance().points = -1 * colisao.pontosGanhosNoAcerto;

@@ -462,7 +462,7 @@ public class Colisao : BasePiece
 				
 				// In tower mode the height mark rises from the second landing; in other modes only
 				// from the third and only while both towers are equal.
-				if ((int)LevelManager.Instance().constructionType == (int)CONSTRUCTION_TYPE.TOWER){
+				if (LevelManager.Instance().constructionType == CONSTRUCTION_TYPE.TOWER){
 					if (numColisoes>=2){
 						alturaMaxima+= height + 0.2f;
 					}
@@ -513,7 +513,7 @@ public class Colisao : BasePiece
 
 					// In two-line modes the first base landing marks tower one and the next marks
 					// tower two, whatever slot was hit.
-					if ((int)LevelManager.Instance().constructionType != (int)CONSTRUCTION_TYPE.TOWER) {
+					if (LevelManager.Instance().constructionType != CONSTRUCTION_TYPE.TOWER) {
 						if (!ObjectsCreator.Instance().towerOneOk) {
 							ObjectsCreator.Instance().towerOneOk = true;
 						} else {
@@ -543,7 +543,7 @@ public class Colisao : BasePiece
 					ObjectPool.CreatePerfectStars(transform, starDustPosition.transform.position);
 				}	
 				
-				if ((int)LevelManager.Instance().constructionType == (int)CONSTRUCTION_TYPE.TOWER){
+				if (LevelManager.Instance().constructionType == CONSTRUCTION_TYPE.TOWER){
 					alturaMaxima+= height + 27;
 				}else if (LevelManager.Instance().constructionType == CONSTRUCTION_TYPE.LINE_DUAL){
 					if (ObjectsCreator.Instance().towerOneOk && ObjectsCreator.Instance().towerTwoOk){

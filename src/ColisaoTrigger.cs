@@ -162,9 +162,7 @@ public class ColisaoTrigger : BasePiece2
         rigidbody.AddForce(Vector3.right * 1000);
 
         // Removes the newest entry of the floor's placed list; an empty list would throw here.
-        int teste = floor.parents.Count;
-
-        floor.parents.RemoveAt(teste - 1);
+        floor.parents.RemoveAt(floor.parents.Count - 1);
 
         ropeCreator.Invoke("RegressLines", 0);
 

@@ -49,7 +49,7 @@ public class Dic
         // This is a linear search by id, and the first matching entry is used.
         for (int i = 0; i < size; i++)
         {
-            Translatable value = (Translatable)FactoryData<T>.GetInstance().GetItemAt(i);
+            Translatable value = FactoryData<T>.GetInstance().GetItemAt(i);
 
             if (value.getID() == id)
             {
@@ -115,7 +115,7 @@ public class Dic
 
         for (int i = 0; i < size; i++)
         {
-            Translatable value = (Translatable)FactoryData<T>.GetInstance().GetItemAt(i);
+            Translatable value = FactoryData<T>.GetInstance().GetItemAt(i);
 
             if (value.getID() == id)
             {

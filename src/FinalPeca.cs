@@ -114,8 +114,7 @@ public class FinalPeca : BasePiece
 
     void LostSound()
     {
-        string txt = "PerdePeca01";      
-        SoundManager.PlaySFX(txt);
+        SoundManager.PlaySFX("PerdePeca01");
     }
 
 

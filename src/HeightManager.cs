@@ -224,8 +224,7 @@ public class HeightManager
         }
         else
         {
-            float media = (GetMediaPrecisaoByFirstFloor(FirstFloor.Instance(0)) + GetMediaPrecisaoByFirstFloor(FirstFloor.Instance(1))) / 2f;
-            return media;
+            return (GetMediaPrecisaoByFirstFloor(FirstFloor.Instance(0)) + GetMediaPrecisaoByFirstFloor(FirstFloor.Instance(1))) / 2f;
 
         }
 
@@ -241,15 +240,11 @@ public class HeightManager
 
         for (int i = 0; i < count; i++)
         {
-            float precisao = colisoes[index][i].precisaoNoAcerto;
-            totalPrecisao += precisao;
+            totalPrecisao += colisoes[index][i].precisaoNoAcerto;
 
         }
 
         // An empty tower divides 0 by 0, giving NaN.
-        float media = totalPrecisao / (1f * count);
-
-
-        return media;
+        return totalPrecisao / count;
     }
 }

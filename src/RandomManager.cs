@@ -6,9 +6,7 @@ public class RandomManager : MonoBehaviour
     {
         // Makes max inclusive: min 1, max 6 draws from 1 to 6.
         max++;
-        int NumeroSorteado = rnd.Next(min, max);
-
-        return NumeroSorteado;
+        return rnd.Next(min, max);
     }
 
     public static int Rnd(int min, int max)
@@ -16,9 +14,7 @@ public class RandomManager : MonoBehaviour
         // Seeded from the current millisecond, so calls within the same millisecond return the
         // same value; max is exclusive here, unlike the private overload.
         System.Random rnd = new System.Random(System.DateTime.Now.Millisecond);
-        int NumeroSorteado = rnd.Next(min, max);
-
-        return NumeroSorteado;
+        return rnd.Next(min, max);
     }
 
     public static float Rnd(float min, float max)
@@ -30,7 +26,7 @@ public class RandomManager : MonoBehaviour
         System.Random rnd = new System.Random(System.DateTime.Now.Millisecond);
         int numreal = rnd.Next(Mathf.FloorToInt(min * 1000000), Mathf.FloorToInt(max));
 
-        float result = numreal * 1f / 1000000f;//toda a parte decimal aqui
+        float result = numreal / 1000000f;//toda a parte decimal aqui
         result = Mathf.Clamp(result, min, auxmax);
 
         return result;

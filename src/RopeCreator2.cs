@@ -193,8 +193,7 @@ public class RopeCreator2 : BaseRopeCreator
 
         for (int i = 0; i < colliderTriggerObjects.Length; i++)
         {
-            GameObject g = ((ColliderTrigger)colliderTriggerObjects[i]).gameObject;
-            colliderS.Add(g);
+            colliderS.Add(((ColliderTrigger)colliderTriggerObjects[i]).gameObject);
         }
         bool aux = false;
         // This sorts colliderS in ascending numberInhHierarchy order. It restarts the scan after

@@ -132,7 +132,7 @@ public class SwipeLevel : MonoBehaviour
 		
 		for(int i=0; i<charLevels.Count; i++)
 		{
-			GameObject g = (GameObject)(GameObject)Instantiate(Resources.Load("SelectLevel/char_"+(int)charEscolhido+"/bloco"));
+			GameObject g = (GameObject)Instantiate(Resources.Load("SelectLevel/char_"+(int)charEscolhido+"/bloco"));
 			Blocos b = g.GetComponent<Blocos>();
 			
 			blocosFase.Add(b);
