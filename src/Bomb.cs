@@ -75,12 +75,12 @@ public class Bomb : BasePiece {
 		if (FirstFloor.Instance(0) != null)
 		{	
 			// Three pieces are taken off the top of each tower with a 0.4 delay setting.
-			FirstFloor.Instance(0).DetachTop(0, 3, 0.4f, true);
+			FirstFloor.Instance(0).DetachTop(0, Colisao.NUM_PARTES_SOBE, 0.4f, true);
 		}
 		
 		if (FirstFloor.Instance(1) != null)
 		{
-			FirstFloor.Instance(1).DetachTop(1, 3, 0.4f, true);
+			FirstFloor.Instance(1).DetachTop(1, Colisao.NUM_PARTES_SOBE, 0.4f, true);
 		}
 		
 		Points.Instance().duplicator = 1;

@@ -87,8 +87,8 @@ public class Colisao : BasePiece
                     HeightManager.lastAdded[0].colidiuComAOutraTorre = true;
                     HeightManager.lastAdded[1].colidiuComAOutraTorre = true; 
 
-                    FirstFloor.Instance(0).DetachTop(0, 3, 0.4f, false);
-                    FirstFloor.Instance(1).DetachTop(1, 3, 0.4f, false);
+                    FirstFloor.Instance(0).DetachTop(0, NUM_PARTES_SOBE, 0.4f, false);
+                    FirstFloor.Instance(1).DetachTop(1, NUM_PARTES_SOBE, 0.4f, false);
 
                     SoundManager.PlaySFX("PerdeChance01");
                     Points.Instance().chances--;

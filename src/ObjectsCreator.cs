@@ -103,7 +103,7 @@ public class ObjectsCreator : MonoBehaviour
 
         // constructionType 0 is a single tower at x 0; LINE_DUAL places two towers at x -25 and x
         // 25, tower 2 in slot 1 and tower 1 in slot 0.
-        if (LevelManager.Instance().constructionType == 0)
+        if (LevelManager.Instance().constructionType == CONSTRUCTION_TYPE.LINE)
         {
             GameObject actualFloor = Instantiate(Resources.Load(LevelManager.Instance().firstFloorToLoad)) as GameObject;
             actualFloor.transform.position = new Vector3(0f, -65.5f, -12f);

@@ -41,7 +41,7 @@ public class Termometro : MonoBehaviour
         {
             if (!LevelManager.Instance().isSurvival)
             {
-                if ((int)LevelManager.Instance().constructionType == 0)
+                if (LevelManager.Instance().constructionType == CONSTRUCTION_TYPE.LINE)
                 {
                     // Divides by max floors plus one, so 9 pieces with 9 max floors gives 0.9.
                     porcentagem = (HeightManager.numPiecesHighTower * 1f) / (LevelManager.Instance().maxNumberOfFloors + 1);
