@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 8: the construction level (tipo 2) of the first character, and the rules it rests on.</summary>
+/// <summary>The construction level (tipo 2) of the first character, and the rules it rests on.</summary>
 public class ConstructionTests
 {
 	/// <summary>Opens level 3 (construction 1) or level 6 (construction 2, bombs) of TOTO and starts play.</summary>
@@ -73,7 +73,7 @@ public class ConstructionTests
 		public static void Set(int value) { duplicator = value; Points.Instance().duplicator = value; }
 	}
 
-	// Job 8: pieces settle in their slots line by line, a full line raises the multiplier, all slots filled win; misses lose.
+	// Pieces settle in their slots line by line, a full line raises the multiplier, all slots filled win; misses lose.
 	[Fact]
 	public void Construction_level_is_won_by_filling_every_slot_and_lost_at_no_chance()
 	{

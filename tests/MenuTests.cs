@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1, 2, 3, 13 and 14: menu intro, menu buttons, character select, touch input, ambient and effects.</summary>
+/// <summary>Menu intro, menu buttons, character select, touch input, ambient and effects.</summary>
 public class MenuTests
 {
 	static float X(string name, int n = 0) { return Play.Find(name, n).transform.position.x; }
@@ -21,7 +21,7 @@ public class MenuTests
 		return "";
 	}
 
-	// Job 1: cutting the rope drops the logo onto the ground, the camera settles and the buttons drop in, with the sounds.
+	// Cutting the rope drops the logo onto the ground, the camera settles and the buttons drop in, with the sounds.
 	[Fact]
 	public void Menu_intro_cut_drops_logo_and_brings_menu()
 	{
@@ -43,7 +43,7 @@ public class MenuTests
 		Assert.Empty(Play.Errors);
 	}
 
-	// Job 2: each menu button leads to its scene (campaign and survival through LoadingScene).
+	// Each menu button leads to its scene (campaign and survival through LoadingScene).
 	[Theory]
 	[InlineData("botaoCampanha", "sfx Botao01\nstop BalancaCorda05\nscene LoadingScene\nscene SelecaoPersonagem")]
 	[InlineData("botaoSurvivor", "scene LoadingScene\nscene SurvivorSelecaoStage")]
@@ -55,7 +55,7 @@ public class MenuTests
 		Assert.Empty(Play.Errors);
 	}
 
-	// Job 3: a character needing more stars than saved shows stars/needed and stays shut; an open one opens SelecaoLevel.
+	// A character needing more stars than saved shows stars/needed and stays shut; an open one opens SelecaoLevel.
 	[Fact]
 	public void Character_select_opens_only_unlocked_characters()
 	{
@@ -77,7 +77,7 @@ public class MenuTests
 		Assert.Empty(Play.Errors);
 	}
 
-	// Job 13: touch, hold and release reach every listener with the objects under the finger then; a tap is touch then release.
+	// Touch, hold and release reach every listener with the objects under the finger then; a tap is touch then release.
 	[Fact]
 	public void Touch_hold_release_reach_listeners_with_objects_under_finger()
 	{
@@ -113,7 +113,7 @@ public class MenuTests
 
 	static string Names(RaycastHit[] hits) { return string.Join(",", hits.Select(h => h.collider.gameObject.name).OrderBy(n => n)); }
 
-	// Job 14: clouds drift and come back; no ad covers the menu (while one would, taps are
+	// Clouds drift and come back; no ad covers the menu (while one would, taps are
 	// ignored); a windy level's gusts blow in with their sound and leave; a landing's dust shows and goes back to the pool.
 	[Fact]
 	public void Clouds_wind_effects_and_ads()

@@ -39,7 +39,7 @@ public class ProgressTests
 		for (int level = 1; total > 0; level++, total -= 3) Saved.SetNumStars(ECharacters.TOTO, level, Mathf.Min(3, total));
 	}
 
-	// Job 4: saved stars and points on the tiles, padlocks past completed + 1, an open level starts with its row, back returns.
+	// Saved stars and points on the tiles, padlocks past completed + 1, an open level starts with its row, back returns.
 	[Fact]
 	public void Level_list_shows_progress_and_starts_the_tapped_level()
 	{
@@ -66,7 +66,7 @@ public class ProgressTests
 		Assert.Contains("scene SelecaoPersonagem", Do("tap backButton\nwait 1\nshow"));
 	}
 
-	// Job 5: altars and totems locked by stars; a totem checks and unchecks; next starts survival with the checked totems.
+	// Altars and totems locked by stars; a totem checks and unchecks; next starts survival with the checked totems.
 	[Fact]
 	public void Survival_setup_locks_by_stars_and_starts_with_the_checked_totems()
 	{
@@ -89,7 +89,7 @@ public class ProgressTests
 		Assert.Equal(new List<ECharacters> { ECharacters.TOTO }, game.personagem);
 	}
 
-	// Job 9: a survival run ends at 0 chances, keeps its bests and leaves for MenuSecond.
+	// A survival run ends at 0 chances, keeps its bests and leaves for MenuSecond.
 	[Fact]
 	public void Survival_run_ends_at_no_chances_and_keeps_the_bests()
 	{
@@ -113,7 +113,7 @@ public class ProgressTests
 		Assert.Contains("scene MenuSecond", Do("tap next\nwait 2"));
 	}
 
-	// Job 10: the won level's screen shows its stars and points, shares them, and next returns to the list with the level saved and the next one open.
+	// The won level's screen shows its stars and points, shares them, and next returns to the list with the level saved and the next one open.
 	[Fact]
 	public void Win_screen_shares_saves_and_returns_to_the_played_level()
 	{
@@ -135,7 +135,7 @@ public class ProgressTests
 		Assert.True(Tile(2).cadeado.gameObject.activeSelf);
 	}
 
-	// Job 12: a level won in one run shows its stars in the next run on the same prefs file; the debug flags unlock or
+	// A level won in one run shows its stars in the next run on the same prefs file; the debug flags unlock or
 	// reset all, the reset winning.
 	[Fact]
 	public void Progress_lasts_between_runs_and_debug_flags_unlock_or_reset_all()

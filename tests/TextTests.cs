@@ -6,7 +6,7 @@ using TORVORO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 11: texts in the player's language, and the phrase table's loader (FactoryData) they rest on.</summary>
+/// <summary>Texts in the player's language, and the phrase table's loader (FactoryData) they rest on.</summary>
 public class TextTests
 {
 	const string TotoPt = "Oi, eu sou o Toto! Me ajude a empilhar as pedras do meu forte.";
@@ -18,7 +18,7 @@ public class TextTests
 		return line.Length * TextMesh.CharacterWidth * text.characterSize * text.fontSize / 10f;
 	}
 
-	// Job 11: a menu label and the level intro phrase in the system language, its font and size; wrapped; unknown id.
+	// A menu label and the level intro phrase in the system language, its font and size; wrapped; unknown id.
 	[Theory]
 	[InlineData(SystemLanguage.Portuguese, "Campanha", "eraBold", 48, TotoPt, 38)]
 	[InlineData(SystemLanguage.English, "Campaign", "arial", 50, TotoEn, 40)]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 6 and 7 (tower levels) and the rules of the tower pieces they rest on.</summary>
+/// <summary>Tower levels and the rules of the tower pieces they rest on.</summary>
 public class TowerTests
 {
 	#region helpers
@@ -56,7 +56,7 @@ public class TowerTests
 	static Points Points { get { return global::Points.Instance(); } }
 	#endregion
 
-	// Job 6: intro phrase, BtnExit starts play, ropes bring pieces, cuts land them for points, gauge fills, the cap wins.
+	// Intro phrase, BtnExit starts play, ropes bring pieces, cuts land them for points, gauge fills, the cap wins.
 	[Fact]
 	public void Single_tower_level_is_played_from_the_intro_to_a_win()
 	{
@@ -86,7 +86,7 @@ public class TowerTests
 		Assert.Equal(1, Save.Instance().GetCompleteLevel(ECharacters.TOTO));
 	}
 
-	// Job 7: the phrase of two towers; two towers at x ±25, built in turn to their height; each tower takes a cap, the second wins.
+	// The phrase of two towers; two towers at x ±25, built in turn to their height; each tower takes a cap, the second wins.
 	[Fact]
 	public void Two_tower_level_is_played_to_a_win()
 	{
